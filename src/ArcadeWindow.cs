@@ -28,7 +28,7 @@ public class ArcadeWindow : WindowController
     /// builds the wheel for the player's current episode.
     /// </summary>
     protected override void InitStateData(State currState) {
-        if(currState == State.Opening) {
+        if(currState == State.Closed) {
             textStage.textObject.text = LanguageManager.Instance.GetTextValue("Map.Stage") + " " + LevelHelper.GetLevelEpisode(DataController.PlayerData.GetCurrentLevel());
             textProgress.text = LevelHelper.GetNumberInEpisode(DataController.PlayerData.GetCurrentLevel()) + "/60";
         }

@@ -28,7 +28,7 @@ public class BonusWindow : WindowController
     /// "bonus_1/", and shows current/size progress. Other states start the tabs on tab 0.
     /// </summary>
     protected override void InitStateData(State currState) {
-        if(currState == State.Opening) {
+        if(currState == State.Closed) {
             Level level = DataController.Load(DataController.PlayerData.GetBonusLevel(0), "bonus_1/");
             textLabel.LocalizedKey = level.lvlNameKey;
             textProgress.text = DataController.PlayerData.GetBonusLevel(0) + "/" + DataController.PlayerData.GetBonusLevelSize(0);

@@ -227,7 +227,7 @@ public class CPNGameManager : NetworkBehaviour {
         // On first play, shooting stays disabled until the tutorial dialog is closed. The callback
         // then starts rotation and shooting.
         if (ZPlayerPrefs.GetInt(Keys.KEY_PLAYER_TUTORIAL, 0, true) == 0) {
-            dialogTutorial.Show(OnDialogCallback);
+            StartCoroutine(dialogTutorial.Show(OnDialogCallback));
             dialogTutorial.SetTitle("HOW TO PLAY");
             dialogTutorialButton.SetActive(false);
             StartCoroutine(WaitForButton());

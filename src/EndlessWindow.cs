@@ -35,7 +35,7 @@ public class EndlessWindow : WindowController
         // The unlock overlay is hidden on every state change, so it only shows during
         // AnimateUnlock.
         textUnlockedAnim.gameObject.SetActive(false);
-        if(currState == State.Opening) {
+        if(currState == State.Closed) {
             textScore.text = DataController.PlayerData.GetTopScore().ToString();
         }
         else {
@@ -118,6 +118,15 @@ public class EndlessWindow : WindowController
             return;
         }
         base.OnButtonClicked();
+    }
+    public void OnPlayClicked() {
+        if(locked || SubScreenController.IsScrolling) {
+            OnButtonClicked();
+            return;
+        }
+        ScreenManager.Instance.InitLevelData(-1, false, string.Empty);
+        ScreenManager.Instance.mainScreenItem = SubScreenController.Item.Endless;
+        ScreenManager.Instance.changeScreen(ScreenManager.ScreenType.Game);
     }
 	#endregion
 }

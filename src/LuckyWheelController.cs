@@ -176,7 +176,7 @@ public class LuckyWheelController : MonoBehaviour
 
     public void WatchAd()
     {
-        AdsController.Instance.ShowRewardedVideo();
+        AdsController.Instance.ShowRewardedVideo(SecondTry);
     }
 
     public void CloseDialog()

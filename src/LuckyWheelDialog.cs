@@ -19,6 +19,7 @@ public class LuckyWheelDialog : BaseDialog
     protected override void OnShow() {
         base.OnShow();
         WHEEL_VISIBLE = true;
+        SoundManager.Instance.SwitchToWheelMusic();
         luckyWheelController.RestartWheel();
     }
 

@@ -65,7 +65,7 @@ public class MultiplayerScreenManager : MonoBehaviour
 
     private void BackButtonPressed()
     {
-        if (stateManager.CurrentState == CPNGameManager.State.Searching)
+        if (stateManager.CurrentState == CPNGameManager.State.Idle)
         {
             CPNetworkManager.Instance.Disconnect(delegate(CPNetworkManager sender)
             {

@@ -155,4 +155,25 @@ public class MultiplayerWindow : WindowController
         }
     }
 
+    public void OnPlayClicked()
+    {
+        if (locked || SubScreenController.IsScrolling)
+        {
+            OnButtonClicked();
+            return;
+        }
+        if (ZPlayerPrefs.HasKey(Keys.KEY_PLAYER_NAME))
+        {
+            ScenesManager.Instance.ChangeScene(ScenesManager.SceneName.NetworkGame);
+            return;
+        }
+        ScreenManager.Instance.dialogController.ShowPlayerInfo(delegate(BaseDialog.ResultState result)
+        {
+            if (result == BaseDialog.ResultState.Positive)
+            {
+                ScenesManager.Instance.ChangeScene(ScenesManager.SceneName.NetworkGame);
+            }
+        }, BaseDialog.ResultState.Negative);
+    }
+
 }

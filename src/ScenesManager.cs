@@ -101,7 +101,7 @@ public class ScenesManager : MonoBehaviour
         SmartLocalization.LanguageManager.SetDontDestroyOnLoad();
         Playtomic.Initialize("ColorPin", "YOUR_PLAYTOMIC_PUBLIC_KEY", "http://leaderboards.example");
         
-        Screen.orientation = ScreenOrientation.Portrait;
+        UnityEngine.Screen.orientation = ScreenOrientation.Portrait;
     }
     
     private void Start()
@@ -337,12 +337,13 @@ public class ScenesManager : MonoBehaviour
     {
         if (name == SceneName.Main)
         {
-            Screen.sleepTimeout = SleepTimeout.SystemSetting;
+            UnityEngine.Screen.sleepTimeout = SleepTimeout.SystemSetting;
         }
         else
         {
-            Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
+        activeScene = name;
         SceneManager.LoadScene((int)name);
     }
 

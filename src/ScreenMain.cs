@@ -345,7 +345,7 @@ public class ScreenMain : Screen
 		{
 			yield return new WaitForEndOfFrame();
 		}
-		((ShopWindow)this.subScreens.GetScreenShop.GetWindow).ShowSpecialItem(ShopWindow.SpecialItem.SpecialOffer1 + DataController.SpecialOfferToShowInGame());
+		((ShopWindow)this.subScreens.GetScreenShop.GetWindow).ShowSpecialItem(ShopWindow.SpecialItem.BONUS_1 + DataController.SpecialOfferToShowInGame());
 		yield break;
 	}
 

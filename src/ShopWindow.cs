@@ -181,6 +181,51 @@ public class ShopWindow : WindowController {
 		contentShopSpins.SetActive(enabled);
 	}
 
+	public void OnCoins1Clicked() {
+		BuyProduct(IAPurchaser.productIDcoins1);
+	}
+
+	public void OnCoins2Clicked() {
+		BuyProduct(IAPurchaser.productIDcoins2);
+	}
+
+	public void OnCoins3Clicked() {
+		BuyProduct(IAPurchaser.productIDcoins3);
+	}
+
+	public void OnRemoveAdsClicked() {
+		if(!DataController.PlayerData.IsAdsRemoved()) BuyProduct(IAPurchaser.productIDRemoveAds);
+	}
+
+	public void OnNightThemeClicked() {
+		if(DataController.shopData.darkThemePurchased == 0) BuyProduct(IAPurchaser.productIDnightTheme);
+	}
+
+	/// <summary>
+	/// Buys the offer the special slot shows; BONUS_1..BONUS_SPECIAL map onto offers 0..4.
+	/// </summary>
+	public void OnSpecialOfferClicked() {
+		if(selectedSpecialItem < SpecialItem.BONUS_1) return;
+		BuyProduct(new string[] { IAPurchaser.productIDspecialOffer0, IAPurchaser.productIDspecialOffer1, IAPurchaser.productIDspecialOffer2,
+			IAPurchaser.productIDspecialOffer3, IAPurchaser.productIDspecialOffer4 }[selectedSpecialItem - SpecialItem.BONUS_1]);
+	}
+
+	/// <summary>
+	/// The free spin is used up when the wheel opens, so CanShowLuckyWheel stays false until the
+	/// next day and the slot shows the countdown.
+	/// </summary>
+	public void OnFreeSpinsClicked() {
+		if(!CanShowLuckyWheel()) return;
+		DataController.shopData.lastLuckyWheelRotationTime = DataController.CurrentTimeMillis;
+		DataController.SavePlayer();
+		ShowSpecialItem(SpecialItem.NO_FREE_SPINS);
+		ScreenManager.Instance.dialogController.ShowLuckyWheel(null, BaseDialog.ResultState.Negative);
+	}
+
+	private void BuyProduct(string productId) {
+		ScenesManager.Instance.inappController.BuyProductID(productId, "Shop");
+	}
+
 	protected override void InitStateData(State currState) {
 
 		if (currState == State.Closed) {

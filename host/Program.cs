@@ -1,0 +1,67 @@
+// The start: stands in for the Unity engine's player. It builds the scenes (Scenes.cs), runs the
+// stand-in's frame loop at 60 frames a second of game time and takes one typed command a line.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Scenes.Start(args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "save"));
+        string line;
+        while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+                continue;
+            Console.WriteLine("> " + line);
+            if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
+                break;
+        }
+        return 0;
+    }
+
+    /// <summary>Runs one command; false on quit.</summary>
+    public static bool Run(string[] cmd)
+    {
+        switch (cmd[0])
+        {
+            case "wait":
+                EngineLoop.RunSeconds(float.Parse(cmd[1], CultureInfo.InvariantCulture));
+                break;
+            case "tap":
+                Console.WriteLine(Scenes.Send("ScreenGameplay", "OnInput"));
+                EngineLoop.Step();
+                break;
+            case "send":
+                Console.WriteLine(Scenes.Send(cmd[1], cmd[2]));
+                EngineLoop.Step();
+                break;
+            case "back":
+                EngineLoop.PressKey(KeyCode.Escape);
+                EngineLoop.Step();
+                break;
+            case "pause":
+            case "resume":
+                EngineLoop.SendApplicationPause(cmd[0] == "pause");
+                EngineLoop.Step();
+                break;
+            case "net":
+                Application.internetReachability = cmd[1] == "on"
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                break;
+            case "show":
+                Console.WriteLine(Scenes.Show());
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("unknown command: " + cmd[0]);
+                break;
+        }
+        return true;
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Localization keys of one tutorial dialog.
+/// </summary>
+[Serializable]
+public class TutorialItem
+{
+    public string localizedKeyTextTitle;
+    public string localizedKeyText;
+}

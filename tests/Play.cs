@@ -1,0 +1,37 @@
+// Helpers for the tests: start the game the way the start does, in a fresh save folder, and type commands.
+using System;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    /// <summary>Starts scene Main on a new save (or the given one), as the start does.</summary>
+    public static string Start(string save = null, Action<string> prepare = null)
+    {
+        EngineLoop.Reset();
+        save = save ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(save);
+        prepare?.Invoke(save);
+        Scenes.Start(save);
+        return save;
+    }
+
+    public static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+            Program.Run(line.Split(' '));
+    }
+
+    /// <summary>Text of the active TextMeshPro objects named name.</summary>
+    public static string Text(string name) => EngineLoop.AllObjects()
+        .Where(go => go.activeInHierarchy && go.name == name && go.GetComponent<TextMeshPro>() != null)
+        .Select(go => go.GetComponent<TextMeshPro>().text).FirstOrDefault();
+
+    public static T Find<T>() where T : Component => EngineLoop.AllObjects()
+        .Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
+}
