@@ -24,7 +24,8 @@ public static partial class Scenes
             list.Add(Dot("Dot" + i, pool.transform));
         pool.Dots = list;
         Set(controller, "dotsPool", pool);
-        Add<ThrowDotController>("ThrowDotController", controller.transform).transform.position = new Vector3(0, -4.6f, 0);
+        controller.throwController = Add<ThrowDotController>("ThrowDotController", controller.transform);
+        controller.throwController.transform.position = new Vector3(0, -4.6f, 0);
         var circle = Add<CircleControl>("CircleControl", controller.transform);
         circle.transform.position = new Vector3(0, 1.81f, 0);
         Set(controller, "circle", circle);

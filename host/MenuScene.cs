@@ -22,6 +22,22 @@ public static partial class Scenes
         shop.contentSpecialOffer.transform.SetParent(shop.transform, false);
         Children<TextMeshPro>("offerText", shop.contentSpecialOffer.transform, 3);
         shop.contentSpecialOffer.AddComponent<CountdownAnimation>();
+        main.livesButton = LivesButton(main.transform);
+        // The night trial's countdown text sits in a box that the menu hides (its parent).
+        main.tryNightThemeCountDownText = Add<TextMeshPro>("tryNightThemeCountDownText", Add<Transform>("tryNightThemeCountDown", main.transform));
+    }
+
+    static void BuildResult(ScreenResult result)
+    {
+        result.livesButton = LivesButton(result.transform);
+    }
+
+    /// <summary>A lives button: its first child shows the count, its countdown text is another child.</summary>
+    static CountdownAnimation LivesButton(Transform screen)
+    {
+        var button = Add<CountdownAnimation>("livesButton", screen);
+        Add<TextMeshPro>("livesCount", button.transform);
+        return button;
     }
 
     static TWindow Page<TPage, TWindow>(SubScreenController pages, string field) where TPage : SubScreen where TWindow : WindowController

@@ -33,7 +33,11 @@ public static class Program
                 EngineLoop.RunSeconds(float.Parse(cmd[1], CultureInfo.InvariantCulture));
                 break;
             case "tap":
-                Console.WriteLine(Scenes.Send("ScreenGameplay", "OnInput"));
+                // The play screen's full-screen button; in a match the players read the touch itself.
+                if (ScreenManager.Instance != null)
+                    Console.WriteLine(Scenes.Send("ScreenGameplay", "OnInput"));
+                else
+                    EngineLoop.Click(Vector3.zero);
                 EngineLoop.Step();
                 break;
             case "send":

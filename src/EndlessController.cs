@@ -1,20 +1,25 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Endless play (level -1): the pool is the throw queue and the generator colours it. A dot that
-/// lands on its colour scores one and goes straight back to the end of the queue with the next
-/// colour, so the pool never runs out. The first wrong colour or collision ends the run.
+/// lands on its colour scores one and joins the circle; once only MinQueue dots would be left to
+/// throw, the oldest circle dot goes back to the end of the queue with the next colour, so the pool
+/// never runs out. The first wrong colour or collision ends the run.
 /// </summary>
 public class EndlessController : GameplayController
 {
     private const float ResultDelay = 0.6f;
+    private const int MinQueue = 3;
 
     private EndlessThrowGenerator generator;
     private bool isGameOver;
     private bool isPlayCounted;
     private int score;
     private float timePlayed;
+    private Queue<GameDot> circleDots = new Queue<GameDot>();
+    private int maxCircleDots;
 
     public override void Awake()
     {
@@ -43,6 +48,8 @@ public class EndlessController : GameplayController
         screen.SetScoreText(score);
 
         int queueCount = dotsPool.Dots.Count - lvl.circle.dots.Count;
+        circleDots.Clear();
+        maxCircleDots = queueCount - MinQueue;
 
         circleRotation = new CircleRotationHelper();
         circleRotation.Init(lvl.circle.rotations, lvl.circle.seconds, lvl.circle.changeRotationOnThrow);
@@ -85,7 +92,15 @@ public class EndlessController : GameplayController
         {
             score++;
             screen.SetScoreText(score);
-            throwController.AddEndlessDot(dot, generator.GetNextColor());
+            circle.AddDot(dot);
+            circleDots.Enqueue(dot);
+            if (circleDots.Count > maxCircleDots)
+            {
+                GameDot oldest = circleDots.Dequeue();
+                // Only dots on the circle collide.
+                oldest.GetComponent<CircleCollider2D>().enabled = false;
+                throwController.AddEndlessDot(oldest, generator.GetNextColor());
+            }
         }
         else
         {

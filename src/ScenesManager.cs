@@ -938,6 +938,7 @@ public class ScenesManager : MonoBehaviour
                         break;
                 }
                 ScreenManager.Instance.activeScreenObject.ReloadCoinsAndLivesIndicator();
+                DataController.SavePlayer();
             },
             BaseDialog.ResultState.Negative);
     }

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -10,10 +11,20 @@ using Xunit;
 
 public static class Play
 {
+    // Read before any game code runs (every test starts with Start), so these are the initial values.
+    static readonly (FieldInfo, object)[] initialStatics = typeof(ScreenManager).Assembly.GetTypes()
+        .Where(t => !t.IsGenericTypeDefinition)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsInitOnly && !f.IsLiteral)
+        .Select(f => (f, f.GetValue(null))).ToArray();
+
     /// <summary>Starts scene Main on a new save (or the given one), as the start does.</summary>
     public static string Start(string save = null, Action<string> prepare = null)
     {
         EngineLoop.Reset();
+        // A start is a new process: the game's static fields go back to their first values.
+        foreach (var (field, value) in initialStatics)
+            field.SetValue(null, value);
         save = save ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(save);
         prepare?.Invoke(save);

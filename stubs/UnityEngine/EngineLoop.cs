@@ -70,7 +70,7 @@ namespace UnityEngine
             FinishBuild();
         }
 
-        /// <summary>Destroys every object (kept and prefabs too), drops coroutines, queues and input; time back to 0.</summary>
+        /// <summary>Destroys every object (kept and prefabs too), drops coroutines, queues, input and pending notifications; time back to 0.</summary>
         public static void Reset()
         {
             foreach (GameObject root in s_Roots.ToArray()) DestroyNow(root);
@@ -86,6 +86,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Unload();
+            Area730.Notifications.AndroidNotifications.cancelAll();
         }
 
         /// <summary>Auto-fills references of everything added since the last call, then Awake/OnEnable in tree order.</summary>
