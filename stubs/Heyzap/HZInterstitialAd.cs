@@ -5,34 +5,14 @@ namespace Heyzap
     {
         public delegate void AdDisplayListener(string state, string tag);
 
-        const string Tag = "default";
-        static AdDisplayListener listener;
-        static bool available;
+        static readonly HZAdSlot slot = new HZAdSlot();
 
-        public static void SetDisplayListener(AdDisplayListener displayListener)
-        {
-            listener = displayListener;
-        }
+        public static void SetDisplayListener(AdDisplayListener displayListener) => slot.listener = displayListener == null ? null : displayListener.Invoke;
 
-        public static void Fetch()
-        {
-            available = true;
-            listener?.Invoke("available", Tag);
-        }
+        public static void Fetch() => slot.Fetch();
 
-        public static bool IsAvailable() => available;
+        public static bool IsAvailable() => slot.IsAvailable();
 
-        public static void Show()
-        {
-            if (!available)
-            {
-                listener?.Invoke("failed", Tag);
-                return;
-            }
-            available = false;
-            UnityEngine.Debug.Log("[heyzap] interstitial shown and closed");
-            listener?.Invoke("show", Tag);
-            listener?.Invoke("hide", Tag);
-        }
+        public static void Show() => slot.Show("[heyzap] interstitial shown and closed", "show", "hide");
     }
 }
