@@ -29,17 +29,10 @@ public static partial class Scenes
         var circle = Add<CircleControl>("CircleControl", controller.transform);
         circle.transform.position = new Vector3(0, 1.81f, 0);
         Set(controller, "circle", circle);
-        var rotation = new GameObject("rotationParent").transform;
-        rotation.SetParent(circle.transform, false);
+        var rotation = Add<Transform>("rotationParent", circle.transform);
         Set(circle, "rotationParent", rotation);
-        var colors = rotation.gameObject.AddComponent<CircleColorsControl>();
-        Set(colors, "partsLayer1", Children<tk2dSprite>("part1_", rotation, 8));
-        Set(colors, "partsLayer2", Children<tk2dSprite>("part2_", rotation, 8));
-        Set(colors, "decors", new tk2dSprite[0]);
-        Set(circle, "colorsController", colors);
-        var cover = Add<CoverControl>("CoverControl", circle.transform);
-        Set(cover, "parts", Children<tk2dSprite>("cover", cover.transform, 4));
-        Set(circle, "cover", cover);
+        Set(circle, "colorsController", Colors(rotation));
+        Set(circle, "cover", Cover(circle.transform));
 
         var bars = Add<ObstacleControl>("ObstacleControl", controller.transform);
         bars.transform.position = new Vector3(0, -3.5f, 0);
@@ -52,14 +45,9 @@ public static partial class Scenes
         Set(bars, "obstacles", barSprites);
         Set(controller, "obstacleController", bars);
 
-        var blocks = Add<ObstacleCircleControl>("ObstacleCircleControl", circle.transform);
-        Set(blocks, "itmObjects", Children<tk2dSprite>("chunk", blocks.transform, 20));
-        Set(blocks, "itmParents", Children<ObstacleCircleItem>("block", blocks.transform, 4));
-        Set(controller, "obstacleCircleController", blocks);
-
-        var aim = Add<PositionerController>("PositionerController", controller.transform);
+        Set(controller, "obstacleCircleController", Blocks(circle.transform));
+        var aim = Aim("PositionerController", controller.transform);
         aim.transform.position = new Vector3(0, 1.81f, 0);
-        Set(aim, "sprites", Children<Transform>("aim", aim.transform, 3).Select(t => t.gameObject).ToArray());
         Set(controller, "positionerController", aim);
         return controller;
     }
@@ -76,4 +64,39 @@ public static partial class Scenes
         dot.stick.transform.SetParent(go.transform, false);
         return dot;
     }
+
+    #region Circle parts (also the match's circle)
+
+    static CircleColorsControl Colors(Transform rotation)
+    {
+        var colors = rotation.gameObject.AddComponent<CircleColorsControl>();
+        Set(colors, "partsLayer1", Children<tk2dSprite>("part1_", rotation, 8));
+        Set(colors, "partsLayer2", Children<tk2dSprite>("part2_", rotation, 8));
+        Set(colors, "decors", new tk2dSprite[0]);
+        return colors;
+    }
+
+    static CoverControl Cover(Transform circle)
+    {
+        var cover = Add<CoverControl>("CoverControl", circle);
+        Set(cover, "parts", Children<tk2dSprite>("cover", cover.transform, 4));
+        return cover;
+    }
+
+    static ObstacleCircleControl Blocks(Transform circle)
+    {
+        var blocks = Add<ObstacleCircleControl>("ObstacleCircleControl", circle);
+        Set(blocks, "itmObjects", Children<tk2dSprite>("chunk", blocks.transform, 20));
+        Set(blocks, "itmParents", Children<ObstacleCircleItem>("block", blocks.transform, 4));
+        return blocks;
+    }
+
+    static PositionerController Aim(string name, Transform parent)
+    {
+        var aim = Add<PositionerController>(name, parent);
+        Set(aim, "sprites", Children<Transform>("aim", aim.transform, 3).Select(t => t.gameObject).ToArray());
+        return aim;
+    }
+
+    #endregion
 }

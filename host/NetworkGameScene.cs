@@ -65,21 +65,10 @@ public static partial class Scenes
         circle.transform.position = new Vector3(0, 1.9f, 0);
         var rotation = Add<Transform>("rotationParent", circle.transform);
         Set(circle, "rotationParent", rotation);
-        var colors = rotation.gameObject.AddComponent<CircleColorsControl>();
-        Set(colors, "partsLayer1", Children<tk2dSprite>("part1_", rotation, 8));
-        Set(colors, "partsLayer2", Children<tk2dSprite>("part2_", rotation, 8));
-        Set(colors, "decors", new tk2dSprite[0]);
-        Set(circle, "colorsController", colors);
-        var cover = Add<CoverControl>("cover", circle.transform);
-        Set(cover, "parts", Children<tk2dSprite>("cover", cover.transform, 4));
-        Set(circle, "cover", cover);
-        var blocks = Add<ObstacleCircleControl>("obstacleCircleController", circle.transform);
-        Set(blocks, "itmObjects", Children<tk2dSprite>("chunk", blocks.transform, 20));
-        Set(blocks, "itmParents", Children<ObstacleCircleItem>("block", blocks.transform, 4));
-        Set(circle, "obstacleCircleController", blocks);
-        var aim = Add<PositionerController>("positioner", circle.transform);
-        Set(aim, "sprites", Children<Transform>("aim", aim.transform, 3).Select(t => t.gameObject).ToArray());
-        Set(circle, "positioner", aim);
+        Set(circle, "colorsController", Colors(rotation));
+        Set(circle, "cover", Cover(circle.transform));
+        Set(circle, "obstacleCircleController", Blocks(circle.transform));
+        Set(circle, "positioner", Aim("positioner", circle.transform));
         foreach (string side in new[] { "obstaclesLocalPlayer", "obstaclesOpponentPlayer" })
         {
             var bars = Add<ObstacleControl>(side, circle.transform);
