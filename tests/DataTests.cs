@@ -12,16 +12,7 @@ public class DataTests
 
     static long Now => DataController.CurrentTimeMillis;
 
-    /// <summary>First start, a change saved as the game saves, then a start again on the same save folder (the menu, session 2).</summary>
-    static void Restart(Action<ShopData> change)
-    {
-        string save = Play.Start();
-        Play.Run("wait 1");
-        change(DataController.shopData);
-        DataController.SavePlayer();
-        Play.Start(save);
-        Play.Run("wait 2");
-    }
+    static void Restart(Action<ShopData> change) => Play.Menu(() => change(DataController.shopData));
 
     [Fact]
     public void RestartOnTheSameSaveContinuesIt()

@@ -17,22 +17,6 @@ public class MenuTests
         });
     }
 
-    static string Captured(Action run)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void TabSlidesItsPageIntoView()
     {
@@ -95,7 +79,7 @@ public class MenuTests
         StartAt(2);
         Play.Run("wait 1", "send ControlsPanel OnShopClicked", "wait 1");
         int coins = DataController.shopData.coins;
-        string log = Captured(() => Play.Run("send ShopWindow OnCoins1Clicked", "wait 1"));
+        string log = Play.Log("send ShopWindow OnCoins1Clicked", "wait 1");
         Assert.Contains("Inapp_Clicked", log);
         Assert.Contains("purchase of " + IAPurchaser.productIDcoins1 + " declined", log);
         Assert.Equal(coins, DataController.shopData.coins);

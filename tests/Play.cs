@@ -32,10 +32,33 @@ public static class Play
         return save;
     }
 
+    /// <summary>A save past its first session, so scene Main opens the menu; change alters the save first.</summary>
+    public static string Menu(Action change = null)
+    {
+        string save = Start();
+        Run("wait 1");
+        change?.Invoke();
+        DataController.SavePlayer();
+        Start(save);
+        Run("wait 2");
+        return save;
+    }
+
     public static void Run(params string[] lines)
     {
         foreach (string line in lines)
             Program.Run(line.Split(' '));
+    }
+
+    /// <summary>What the game prints while the lines run.</summary>
+    public static string Log(params string[] lines)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { Run(lines); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     /// <summary>Text of the active TextMeshPro objects named name.</summary>

@@ -7,41 +7,19 @@ using Xunit;
 
 public class SharedTests
 {
-    /// <summary>Starts a save past its first session, so scene Main opens the menu; prepare changes the save first.</summary>
-    static string Menu(Action prepare = null)
-    {
-        string save = Play.Start();
-        prepare?.Invoke();
-        DataController.SavePlayer();
-        Play.Start(save);
-        Play.Run("wait 1");
-        return save;
-    }
-
-    /// <summary>What the game prints while the lines run.</summary>
-    static string Log(params string[] lines)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Play.Run(lines); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     [Fact]
     public void SettingsTogglesSilenceSoundsAndMusicAcrossARestart()
     {
-        string save = Menu();
+        string save = Play.Menu();
         Assert.True(SoundManager.Instance.musicSource.isPlaying);
         Play.Run("send ScreenMain OnSettingsClicked", "wait 1", "send SettingsDialog OnSoundClicked", "send SettingsDialog OnMusicClicked");
         Assert.False(SoundManager.Instance.musicSource.isPlaying);
-        Assert.DoesNotContain("PlayOneShot", Log("send SettingsDialog OnXPressed", "wait 1", "send ScreenMain OnSettingsClicked", "wait 1"));
+        Assert.DoesNotContain("PlayOneShot", Play.Log("send SettingsDialog OnXPressed", "wait 1", "send ScreenMain OnSettingsClicked", "wait 1"));
 
         Play.Start(save);
         Play.Run("wait 1");
         Assert.False(SoundManager.Instance.musicSource.isPlaying);
-        string log = Log("send ScreenMain OnSettingsClicked", "wait 1", "send SettingsDialog OnSoundClicked", "send SettingsDialog OnXPressed", "wait 1");
+        string log = Play.Log("send ScreenMain OnSettingsClicked", "wait 1", "send SettingsDialog OnSoundClicked", "send SettingsDialog OnXPressed", "wait 1");
         Assert.DoesNotContain("PlayOneShot soundButton", log);
         Assert.Contains("PlayOneShot soundDialogIn", log);
     }
@@ -49,7 +27,7 @@ public class SharedTests
     [Fact]
     public void VideoWatchedFromTheMenusBuyLivesDialogGivesTwoLives()
     {
-        Menu(() => DataController.shopData.currentLives = 10);
+        Play.Menu(() => DataController.shopData.currentLives = 10);
         Play.Run("send ScreenMain OnLivesClicked", "wait 1");
         Assert.Equal(DialogController.DialogType.BuyLives, ScreenManager.Instance.dialogController.currDialog);
         Play.Run("send DialogBuyLives OnLivesAdClicked", "wait 1");
@@ -63,7 +41,7 @@ public class SharedTests
     [InlineData(13, 14, "15:00")]
     public void LivesCountdownGivesALifeWhenItRunsOut(int lives, int after, string timer)
     {
-        Menu(() =>
+        Play.Menu(() =>
         {
             DataController.shopData.currentLives = lives;
             DataController.shopData.currentLivesStartTime = DataController.CurrentTimeMillis - GameConfig.LIVES_REGENERATION_DELTA_TIME_MSEC + 1000;
@@ -80,7 +58,7 @@ public class SharedTests
     [Fact]
     public void FreeSpinsDotsPayTheWheelsSumAndAVideoBuysOneMoreRound()
     {
-        Menu();
+        Play.Menu();
         Play.Run("send ControlsPanel OnShopClicked", "wait 1", "send ShopWindow OnFreeSpinsClicked", "wait 1");
         Assert.Equal(DialogController.DialogType.LuckyWheel, ScreenManager.Instance.dialogController.currDialog);
         Assert.False(ShopWindow.CanShowLuckyWheel());

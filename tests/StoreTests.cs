@@ -8,17 +8,7 @@ using Xunit;
 
 public class StoreTests
 {
-    /// <summary>A save past its first session, so scene Main opens the menu; change alters the save first.</summary>
-    static string Menu(Action<ShopData> change = null)
-    {
-        string save = Play.Start();
-        Play.Run("wait 1");
-        change?.Invoke(DataController.shopData);
-        DataController.SavePlayer();
-        Play.Start(save);
-        Play.Run("wait 2");
-        return save;
-    }
+    static string Menu(Action<ShopData> change = null) => Play.Menu(() => change?.Invoke(DataController.shopData));
 
     [Fact]
     public void StartRunsItsServicesWithoutAnError()
@@ -35,16 +25,6 @@ public class StoreTests
         Assert.Empty(EngineLoop.Exceptions);
         Assert.True(IAPurchaser.IsInitialized());
         Assert.Equal(2, DataController.AnalyticsData.SessionCounter);
-    }
-
-    [Fact]
-    public void ShopPurchaseIsAnsweredUnpaid()
-    {
-        Menu();
-        Play.Run("send ControlsPanel OnShopClicked", "wait 1", "send ShopWindow OnCoins1Clicked", "send ShopWindow OnRemoveAdsClicked", "wait 2");
-        Assert.Equal(0, DataController.shopData.coins);
-        Assert.False(DataController.PlayerData.IsAdsRemoved());
-        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Theory]
