@@ -8,23 +8,30 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+    static GameObject playerPrefab;
+    static GamePin pinPrefab;
+
     static void BuildNetworkGame()
     {
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>().orthographicSize = 10f;
         camera.AddComponent<tk2dCamera>();
-        var sound = Add<SoundManager>("SoundManager", null);
-        foreach (FieldInfo f in typeof(SoundManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-            f.SetValue(sound, new AudioClip(f.Name));
+        Sound();
         Add<AdsController>("AdsController", null);
 
         // A second manager, when the scene loads again, destroys itself in Awake; the first keeps its prefab.
         var network = Add<CPNetworkManager>("NetworkManager", null);
         network.matchSize = 2;
-        network.playerPrefab = PlayerPrefab();
+        // Prefabs are assets: made once, kept across loads.
+        if (playerPrefab == null)
+        {
+            playerPrefab = PlayerPrefab();
+            pinPrefab = PinPrefab();
+        }
+        network.playerPrefab = playerPrefab;
         var pool = Add<PinsPool>("PinsPool", null);
         pool.transform.position = new Vector3(20, 0, 0);
-        Set(pool, "prefab", PinPrefab());
+        Set(pool, "prefab", pinPrefab);
         Set(pool, "poolSize", 12);
 
         var game = Add<CPNGameManager>("GameManager", null);

@@ -44,6 +44,17 @@ public static class Program
                 Console.WriteLine(Scenes.Send(cmd[1], cmd[2]));
                 EngineLoop.Step();
                 break;
+            case "type":
+                // The on-screen keyboard opened last gets the text and reports done.
+                if (TouchScreenKeyboard.Last == null)
+                    Console.WriteLine("no keyboard open");
+                else
+                {
+                    TouchScreenKeyboard.Last.text = string.Join(" ", cmd.Skip(1));
+                    TouchScreenKeyboard.Last.done = true;
+                }
+                EngineLoop.Step();
+                break;
             case "back":
                 EngineLoop.PressKey(KeyCode.Escape);
                 EngineLoop.Step();
