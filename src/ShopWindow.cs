@@ -194,11 +194,11 @@ public class ShopWindow : WindowController {
 	}
 
 	public void OnRemoveAdsClicked() {
-		if(!DataController.PlayerData.IsAdsRemoved()) BuyProduct(IAPurchaser.productIDRemoveAds);
+		BuyProduct(IAPurchaser.productIDRemoveAds);
 	}
 
 	public void OnNightThemeClicked() {
-		if(DataController.shopData.darkThemePurchased == 0) BuyProduct(IAPurchaser.productIDnightTheme);
+		BuyProduct(IAPurchaser.productIDnightTheme);
 	}
 
 	/// <summary>
