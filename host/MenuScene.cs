@@ -1,6 +1,8 @@
 // Scene Main's menu: ScreenMain's sub-screens and windows.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using SmartLocalization.Editor;
 using TMPro;
 using UnityEngine;
 
@@ -10,8 +12,8 @@ public static partial class Scenes
     {
         var pages = Add<SubScreenController>("SubScreenController", main.transform);
         main.subScreens = pages;
-        Page<SubScreen, ArcadeWindow>(pages, "screenArcade");
-        Page<SubScreen, BonusWindow>(pages, "screenBonus");
+        LevelPicker(Page<SubScreen, ArcadeWindow>(pages, "screenArcade"));
+        BonusPicker(Page<SubScreen, BonusWindow>(pages, "screenBonus"));
         Page<SubScreen, EndlessWindow>(pages, "screenEndless");
         Page<SubScreen, MultiplayerWindow>(pages, "screenPins");
         var shop = Page<ShopSubScreen, ShopWindow>(pages, "screenShop");
@@ -25,6 +27,65 @@ public static partial class Scenes
         main.livesButton = LivesButton(main.transform);
         // The night trial's countdown text sits in a box that the menu hides (its parent).
         main.tryNightThemeCountDownText = Add<TextMeshPro>("tryNightThemeCountDownText", Add<Transform>("tryNightThemeCountDown", main.transform));
+    }
+
+    static LevelButtonItem[] levelButtons = new LevelButtonItem[0];
+    static bool levelNamesHooked;
+
+    /// <summary>The arcade window's stage wheel (7 stages) over two pages of 60 level buttons, shown when the window is open.</summary>
+    static void LevelPicker(ArcadeWindow arcade)
+    {
+        var wheel = Add<WheelPanel>("wheel", Opened(arcade));
+        Set(arcade, "wheel", wheel);
+        Set(wheel, "items", Children<WheelItem>("stage", wheel.transform, 7));
+        var content = Add<HorizontalScrollController>("contentController", wheel.transform);
+        Set(wheel, "contentController", content);
+        var levelPages = Children<HorizontalLevelItem>("levelPage", content.transform, 2);
+        Set(content, "items", levelPages.ToArray<HorizontalScrollItem>());
+        levelButtons = levelPages.SelectMany(page =>
+        {
+            LevelButtonItem[] levels = Children<LevelButtonItem>("levelButton", page.transform, 60);
+            Set(page, "levels", levels);
+            return levels;
+        }).ToArray();
+        if (!levelNamesHooked)
+            EngineLoop.OnFrame += NameLevelButtons;
+        levelNamesHooked = true;
+    }
+
+    /// <summary>Each shown level button is named after the level it starts, as its OnClicked counts it: Level65 is button 5 of stage 2.</summary>
+    static void NameLevelButtons()
+    {
+        foreach (LevelButtonItem button in levelButtons.Where(b => b != null && b.gameObject.activeInHierarchy))
+            button.name = "Level" + (((int)buttonStage.GetValue(button) - 1) * 60 + (int)buttonNumber.GetValue(button));
+    }
+
+    static readonly FieldInfo buttonStage = typeof(LevelButtonItem).GetField("stage", BindingFlags.Instance | BindingFlags.NonPublic);
+    static readonly FieldInfo buttonNumber = typeof(LevelButtonItem).GetField("number", BindingFlags.Instance | BindingFlags.NonPublic);
+
+    /// <summary>The bonus window's one tab over its page of flag buttons BonusLevel1, BonusLevel2, ... and the captions of locked groups.</summary>
+    static void BonusPicker(BonusWindow bonus)
+    {
+        var tabs = Add<TabController>("tabs", Opened(bonus));
+        Set(bonus, "tabs", tabs);
+        Set(tabs, "tabs", Children<TabItem>("tab", tabs.transform, 1));
+        var content = Add<HorizontalScrollController>("content", tabs.transform);
+        Set(tabs, "content", content);
+        var flags = Add<HorizontalBonusLevelItem>("bonusPage", content.transform);
+        Set(content, "items", new HorizontalScrollItem[] { flags });
+        LevelButtonItem[] levels = Children<LevelButtonItem>("BonusLevel", flags.transform, LevelHelper.FLAG_LABELS.Length);
+        for (int i = 0; i < levels.Length; i++)
+            levels[i].name = "BonusLevel" + (i + 1);
+        Set(flags, "levels", levels);
+        Set(flags, "texts", Children<LocalizedTextPro3D>("unlockText", flags.transform, HorizontalBonusLevelItem.borders.Length));
+    }
+
+    /// <summary>The window's opened group, where its content sits.</summary>
+    static Transform Opened(WindowController window)
+    {
+        var opened = Add<AnimationController>("goOpenedState", window.transform);
+        Set(window, "goOpenedState", opened);
+        return opened.transform;
     }
 
     static void BuildResult(ScreenResult result)

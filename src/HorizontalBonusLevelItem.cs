@@ -70,7 +70,7 @@ public class HorizontalBonusLevelItem : HorizontalScrollItem
                 }
             }
             if(isLocked == true) {
-                levels[i].Init(i + 1, LevelHelper.FLAG_LABELS[i], LevelButtonItem.State.Locked, posY, numberData, "bonus_1/", "Flags.UnlockBorder", LevelHelper.GetFormattedLevel(unlockLvls[borderCount - 1]));
+                levels[i].Init(i + 1, LevelHelper.FLAG_LABELS[i], LevelButtonItem.State.Locked, posY, numberData, "bonus_1/", "Flags.UnlockBorder", LevelHelper.GetFormattedLevel(unlockLvls[Array.FindLastIndex(borders, b => b <= i + 1)]));
             }
             else if(i + 1 < currBonusLvl) {
                 levels[i].Init(i + 1, LevelHelper.FLAG_LABELS[i], LevelButtonItem.State.Completed, posY, numberData, "bonus_1/");

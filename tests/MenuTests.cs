@@ -29,6 +29,22 @@ public class MenuTests
     }
 
     [Theory]
+    [InlineData("OnArcadeClicked", "ArcadeWindow", "Level", 2, "")]
+    [InlineData("OnBonusClicked", "BonusWindow", "BonusLevel", 1, "bonus_1/")]
+    public void LevelButtonStartsItsLevelAndTheNextIsLocked(string page, string window, string button, int level, string path)
+    {
+        StartAt(2);
+        Play.Run("wait 1", "send ControlsPanel " + page, "wait 1", "send " + window + " OnButtonClicked", "wait 1",
+            "send " + button + (level + 1) + " OnClicked", "wait 1");
+        Assert.Equal(DialogController.DialogType.Text, ScreenManager.Instance.dialogController.currDialog);
+        Assert.Equal(ScreenManager.ScreenType.Main, ScreenManager.Instance.activeScreen);
+        Play.Run("send TutorialDialog OnButtonPressed", "wait 1", "send " + button + level + " OnClicked", "wait 1");
+        Assert.Equal(ScreenManager.ScreenType.Game, ScreenManager.Instance.activeScreen);
+        Assert.Equal(level, ScreenManager.Instance.extras.GetInt(Keys.KEY_PLAYING_LEVEL));
+        Assert.Equal(path, ScreenManager.Instance.extras.GetString(Keys.KEY_LEVEL_PATH));
+    }
+
+    [Theory]
     [InlineData(15, false, false)]
     [InlineData(16, false, true)]
     [InlineData(16, true, true)]

@@ -42,11 +42,7 @@ public class ResultTests
     public void ReplayOfAnEarlierLevelPaysTheSmallReward()
     {
         MenuTests.StartAt(3);
-        Play.Run("wait 1");
-        // What a level button does.
-        ScreenManager.Instance.InitLevelData(1, false, string.Empty);
-        ScreenManager.Instance.changeScreen(ScreenManager.ScreenType.Game);
-        Play.Run("wait 1");
+        Play.Run("wait 1", "send ArcadeWindow OnButtonClicked", "wait 1", "send Level1 OnClicked", "wait 1");
         PlayLevelOne();
         Assert.Equal("You win", Play.Text("textTitle"));
         Assert.Equal("+" + GameConfig.NEXT_WIN_REWARD, Play.Text("textReward"));
