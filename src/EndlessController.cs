@@ -12,6 +12,11 @@ public class EndlessController : GameplayController
 {
     private const float ResultDelay = 0.6f;
     private const int MinQueue = 3;
+    private static readonly GameServicesController.Achievement[] ScoreAchievements =
+    {
+        GameServicesController.Achievement.score100, GameServicesController.Achievement.score200,
+        GameServicesController.Achievement.score300, GameServicesController.Achievement.score400
+    };
 
     private EndlessThrowGenerator generator;
     private bool isGameOver;
@@ -126,7 +131,8 @@ public class EndlessController : GameplayController
     }
 
     /// <summary>
-    /// A revived run ends again later; the play is counted once, the top score at every end.
+    /// A revived run ends again later; the play is counted once, the top score and the score
+    /// achievements (score100 at 100 and so on) at every end, plays100 at the 100th run.
     /// </summary>
     protected override void SetGameOver(GameOverType type)
     {
@@ -139,6 +145,13 @@ public class EndlessController : GameplayController
         {
             isPlayCounted = true;
             DataController.PlayerData.IncreaseEndlessPlays();
+            if (DataController.PlayerData.EndlessNumOfPlays >= 100)
+                GameServicesController.Instance.UnlockAchievement(GameServicesController.Achievement.plays100);
+        }
+        for (int i = 0; i < ScoreAchievements.Length; i++)
+        {
+            if (score >= (i + 1) * 100)
+                GameServicesController.Instance.UnlockAchievement(ScoreAchievements[i]);
         }
 
         StartCoroutine(GameOverDelay());

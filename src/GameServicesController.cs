@@ -94,6 +94,20 @@ public class GameServicesController : MonoBehaviour
         Social.ReportProgress(GetAchievementId(achievement), 100, callback);
     }
 
+    /// <summary>
+    /// Sets the achievement's local flag and reports it; SyncOnLogin re-reports flags set while
+    /// signed out.
+    /// </summary>
+    public void UnlockAchievement(Achievement achievement)
+    {
+        if (PlayerPrefs.GetInt(achievement.ToString(), 0) == 1)
+        {
+            return;
+        }
+        PlayerPrefs.SetInt(achievement.ToString(), 1);
+        ReportAchievement(achievement, null);
+    }
+
     public void ReportAchievementIncrement(Achievement ach, float progress)
     {
         if (!isLoggedIn())

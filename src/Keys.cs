@@ -9,6 +9,7 @@ public class Keys
     // GAMEPLAY
 	public static string KEY_WIN = "win";
 	public static string KEY_LASTLEVEL = "lastlvl"; // se o jogador concluiu o ultimo nivel
+	public static string KEY_FIRST_WIN = "frstwin"; // the win moved the progress on
 	/// <summary>
 	/// ScreenGameplay reads KEY_PLAYING_LEVEL, KEY_LEVEL_PATH and KEY_BONUS_MODE on show, so all
 	/// three must be set before switching to it. A playing level of -1 selects endless.

@@ -19,7 +19,6 @@ public class LuckyWheelDialog : BaseDialog
     protected override void OnShow() {
         base.OnShow();
         WHEEL_VISIBLE = true;
-        SoundManager.Instance.SwitchToWheelMusic();
         luckyWheelController.RestartWheel();
     }
 

@@ -9,9 +9,9 @@ using SmartLocalization;
 public class PlayerData
 {
     /// <summary>
-    /// Number of shipped bonus levels for each bonus track.
+    /// Number of bonus levels for each bonus track: one flag level per label.
     /// </summary>
-    private static readonly int[] bonusLevelSizes = new int[] { 2 };
+    private static readonly int[] bonusLevelSizes = new int[] { LevelHelper.FLAG_LABELS.Length };
 
     private int currentLevel;
     private int[] bonusLevels;

@@ -55,13 +55,11 @@ public abstract class Screen : MonoBehaviour
             if( AdsController.Instance.HeyzapBackHandle() )
                 return;
 
-            if (manager.dialogController.GetDialogOnScreen() == DialogController.DialogType.Pause
-                && manager.dialogController.GetDialogOnScreen() == DialogController.DialogType.LuckyWheel)
+            if (manager.dialogController.GetDialogOnScreen() == DialogController.DialogType.Pause)
             {
                 manager.dialogController.Hide(BaseDialog.ResultState.Continue);
             }
-            else if(manager.dialogController.GetDialogOnScreen() != DialogController.DialogType.None 
-                && manager.dialogController.GetDialogOnScreen() == DialogController.DialogType.LuckyWheel)
+            else if(manager.dialogController.GetDialogOnScreen() != DialogController.DialogType.None)
             {
                 manager.dialogController.Hide(BaseDialog.ResultState.Negative);
             }

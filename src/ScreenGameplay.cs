@@ -234,6 +234,7 @@ public class ScreenGameplay : Screen
     {
         manager.extras.AddBool(Keys.KEY_ARCADE_MODE, true);
         manager.extras.AddBool(Keys.KEY_WIN, true);
+        manager.extras.AddBool(Keys.KEY_FIRST_WIN, false);
 
         // 360 is the last campaign level: levels up to 359 have a next one. Winning 360 sets
         // KEY_LASTLEVEL and does not advance progress.
@@ -247,6 +248,7 @@ public class ScreenGameplay : Screen
                 manager.analytics.TrackArcadeLevelCompleted(level, DataController.AnalyticsData.CurrentLevelPlayCount);
                 DataController.AnalyticsData.ResetCurrentLevelPlayCount();
                 DataController.PlayerData.IncreaseLevel();
+                manager.extras.AddBool(Keys.KEY_FIRST_WIN, true);
             }
             StartCoroutine(GoToResult());
         }
@@ -266,6 +268,7 @@ public class ScreenGameplay : Screen
     {
         manager.extras.AddBool(Keys.KEY_ARCADE_MODE, true);
         manager.extras.AddBool(Keys.KEY_WIN, true);
+        manager.extras.AddBool(Keys.KEY_FIRST_WIN, false);
 
         if (DataController.PlayerData.GetBonusLevel(0) == level)
         {
@@ -275,6 +278,7 @@ public class ScreenGameplay : Screen
             // level.
             if (DataController.PlayerData.IncreaseBonusLevel(0))
             {
+                manager.extras.AddBool(Keys.KEY_FIRST_WIN, true);
                 manager.extras.AddBool(Keys.KEY_LASTLEVEL, false);
             }
             else

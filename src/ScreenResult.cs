@@ -91,14 +91,11 @@ public class ScreenResult : Screen
 	}
 
 	/// <summary>
-	/// ScreenGameplay has already advanced progress when this screen shows, so a first win leaves
-	/// the current level one past this one, or on it for the last level. A replay of the level just
-	/// below the current one therefore also counts as a first win.
+	/// A first win is one that moved the progress on; ScreenGameplay tells it in the extras.
 	/// </summary>
 	private void PayWin()
 	{
-		int current = this.bonus ? DataController.PlayerData.GetBonusLevel(0) : DataController.PlayerData.GetCurrentLevel();
-		bool firstWin = current - this.level <= 1;
+		bool firstWin = this.manager.extras.GetBool(Keys.KEY_FIRST_WIN);
 		int reward = firstWin ? GameConfig.FIRST_WIN_REWARD : GameConfig.NEXT_WIN_REWARD;
 		DataController.shopData.coins += reward;
 		DataController.SavePlayer();

@@ -194,11 +194,11 @@ public class ShopWindow : WindowController {
 	}
 
 	public void OnRemoveAdsClicked() {
-		BuyProduct(IAPurchaser.productIDRemoveAds);
+		if(!DataController.PlayerData.IsAdsRemoved()) BuyProduct(IAPurchaser.productIDRemoveAds);
 	}
 
 	public void OnNightThemeClicked() {
-		BuyProduct(IAPurchaser.productIDnightTheme);
+		if(DataController.shopData.darkThemePurchased == 0) BuyProduct(IAPurchaser.productIDnightTheme);
 	}
 
 	/// <summary>

@@ -24,11 +24,9 @@ public class SoundManager : MonoBehaviour
     public AudioClip soundCoin;
 
     public AudioClip music;
-    public AudioClip wheelMusic;
     public float musicVolume = 1f;
     #endregion
 
-    private bool wheelMusicOn;
     private Coroutine musicFade;
 
     private void Awake()
@@ -46,8 +44,7 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the current track (the wheel's while the lucky wheel is open). A track already
-    /// playing is left as it is.
+    /// Starts the music. A track already playing is left as it is.
     /// </summary>
     public void PlayMusic()
     {
@@ -55,13 +52,12 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        AudioClip clip = wheelMusicOn ? wheelMusic : music;
-        if (musicSource.clip == clip && musicSource.isPlaying)
+        if (musicSource.clip == music && musicSource.isPlaying)
         {
             return;
         }
         StopFade();
-        musicSource.clip = clip;
+        musicSource.clip = music;
         musicSource.loop = true;
         musicSource.volume = musicVolume;
         musicSource.Play();
@@ -73,15 +69,8 @@ public class SoundManager : MonoBehaviour
         musicSource.Stop();
     }
 
-    public void SwitchToWheelMusic()
-    {
-        wheelMusicOn = true;
-        PlayMusic();
-    }
-
     public void SwitchFromWheelMusic()
     {
-        wheelMusicOn = false;
         PlayMusic();
     }
 

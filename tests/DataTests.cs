@@ -15,6 +15,19 @@ public class DataTests
     static void Restart(Action<ShopData> change) => Play.Menu(() => change(DataController.shopData));
 
     [Fact]
+    public void EveryLevelTheGameCanOpenLoads()
+    {
+        var campaign = Enumerable.Range(1, LevelHelper.LAST_LEVEL).Append(-1)
+            .Concat(new[] { 700, 800, 900, 1000 }.SelectMany(block => Enumerable.Range(block + 1, 15)));
+        foreach (int number in campaign)
+            Assert.Equal(number, DataController.Load(number, "").number);
+        int flags = new PlayerData().GetBonusLevelSize(0);
+        Assert.Equal(LevelHelper.FLAG_LABELS.Length, flags);
+        for (int number = 1; number <= flags; number++)
+            Assert.Equal("Flags." + LevelHelper.FLAG_LABELS[number - 1], DataController.Load(number, "bonus_1/").lvlNameKey);
+    }
+
+    [Fact]
     public void RestartOnTheSameSaveContinuesIt()
     {
         Restart(shop =>

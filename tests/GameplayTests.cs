@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -124,6 +125,27 @@ public class GameplayTests
         Assert.Equal("3", Play.Text("textTitle"));
         Assert.Equal(3, DataController.PlayerData.GetTopScore());
         Assert.Equal(1, DataController.PlayerData.EndlessNumOfPlays);
+    }
+
+    [Fact]
+    public void EndlessRunUnlocksTheScoreAndPlaysAchievementsItReaches()
+    {
+        StartOnMenu(GameConfig.ENDLESS_UNLOCK_LEVEL);
+        for (int i = 0; i < 99; i++)
+            DataController.PlayerData.IncreaseEndlessPlays();
+        OpenEndless();
+        // The run's first 99 dots, counted as the controller counts them; the 100th is thrown.
+        typeof(EndlessController).GetField("score", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Active, 99);
+        ThrowWhen();
+        ThrowWhen(onColour: false);
+        Play.Run("wait 3");
+
+        Assert.Equal("100", Play.Text("textTitle"));
+        var unlocked = new[] { "score100", "score200", "plays100" }.Select(a => PlayerPrefs.GetInt(a, 0)).ToArray();
+        Assert.Equal(new[] { 1, 0, 1 }, unlocked);
+        int reported = 0;
+        Social.LoadAchievements(achievements => reported = achievements.Count(a => a.completed));
+        Assert.Equal(2, reported);
     }
 
     [Theory]

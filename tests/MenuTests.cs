@@ -7,12 +7,12 @@ using Xunit;
 public class MenuTests
 {
     /// <summary>A second start (the menu, not the first session's level) with the player at level.</summary>
-    public static string StartAt(int level)
+    public static string StartAt(int level, int bonusLevel = 1)
     {
         return Play.Start(prepare: save =>
         {
             File.WriteAllText(Path.Combine(save, "player.json"), "{\"currentLevel\":" + level
-                + ",\"bonusLevels\":[1],\"tutorialsSeen\":[1,2,3],\"sounds\":true,\"music\":true,\"language\":\"en\"}");
+                + ",\"bonusLevels\":[" + bonusLevel + "],\"tutorialsSeen\":[1,2,3],\"sounds\":true,\"music\":true,\"language\":\"en\"}");
             File.WriteAllText(Path.Combine(save, "analytics.json"), "{\"sessionCounter\":1}");
         });
     }

@@ -11,14 +11,15 @@ public class ResultTests
         manager.InitLevelData(level, false, string.Empty);
         manager.extras.AddBool(Keys.KEY_ARCADE_MODE, true);
         manager.extras.AddBool(Keys.KEY_WIN, win);
+        manager.extras.AddBool(Keys.KEY_FIRST_WIN, win);
         manager.extras.AddBool(Keys.KEY_LASTLEVEL, false);
         manager.changeScreen(ScreenManager.ScreenType.Result);
         Play.Run("wait 2");
     }
 
-    static void PlayLevelOne()
+    static void PlayLevel()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = Play.Find<ArcadeController>().GetDotCount; i > 0; i--)
         {
             Play.Run("tap", "wait 1");
         }
@@ -30,7 +31,7 @@ public class ResultTests
     {
         Play.Start();
         Play.Run("wait 1", "send TutorialDialog OnButtonPressed", "wait 1");
-        PlayLevelOne();
+        PlayLevel();
         Assert.Equal("+" + GameConfig.FIRST_WIN_REWARD, Play.Text("textReward"));
         Assert.Equal(GameConfig.FIRST_WIN_REWARD, DataController.shopData.coins);
         Play.Run("send ScreenResult OnNextClicked", "wait 1");
@@ -38,16 +39,19 @@ public class ResultTests
         Assert.Equal(2, ScreenManager.Instance.extras.GetInt(Keys.KEY_PLAYING_LEVEL));
     }
 
-    [Fact]
-    public void ReplayOfAnEarlierLevelPaysTheSmallReward()
+    [Theory]
+    [InlineData(2, 1, "ArcadeWindow", "Level1")] // the level just below the current one
+    [InlineData(81, 70, "BonusWindow", "BonusLevel70")] // the last flag, which stays the current one
+    public void WinThatMovesNoProgressOnPaysTheSmallReward(int level, int bonusLevel, string window, string button)
     {
-        MenuTests.StartAt(3);
-        Play.Run("wait 1", "send ArcadeWindow OnButtonClicked", "wait 1", "send Level1 OnClicked", "wait 1");
-        PlayLevelOne();
+        MenuTests.StartAt(level, bonusLevel);
+        Play.Run("wait 1", "send ControlsPanel " + (window == "BonusWindow" ? "OnBonusClicked" : "OnArcadeClicked"), "wait 1",
+            "send " + window + " OnButtonClicked", "wait 1", "send " + button + " OnClicked", "wait 1");
+        PlayLevel();
         Assert.Equal("You win", Play.Text("textTitle"));
         Assert.Equal("+" + GameConfig.NEXT_WIN_REWARD, Play.Text("textReward"));
         Assert.Equal(GameConfig.NEXT_WIN_REWARD, DataController.shopData.coins);
-        Assert.Equal(3, DataController.PlayerData.GetCurrentLevel());
+        Assert.Equal((level, bonusLevel), (DataController.PlayerData.GetCurrentLevel(), DataController.PlayerData.GetBonusLevel(0)));
     }
 
     [Theory]

@@ -7,6 +7,27 @@ using Xunit;
 
 public class SharedTests
 {
+    [Theory]
+    [InlineData(false, "send ScreenMain OnSettingsClicked")] // closed, and the game does not quit
+    [InlineData(true, "send ScreenGameplay OnPausePressed")] // the game goes on
+    public void BackClosesTheOpenDialogOnly(bool inGame, string open)
+    {
+        if (inGame)
+        {
+            Play.Start();
+            Play.Run("wait 1", "send TutorialDialog OnButtonPressed", "wait 1");
+        }
+        else
+        {
+            Play.Menu();
+        }
+        Play.Run(open, "wait 1", "back", "wait 1");
+        Assert.Equal(DialogController.DialogType.None, ScreenManager.Instance.dialogController.currDialog);
+        Assert.Equal(inGame ? ScreenManager.ScreenType.Game : ScreenManager.ScreenType.Main, ScreenManager.Instance.activeScreen);
+        Assert.False(EngineLoop.QuitRequested);
+        Assert.Equal(inGame, Play.Find<CircleControl>().IsMoving);
+    }
+
     [Fact]
     public void SettingsTogglesSilenceSoundsAndMusicAcrossARestart()
     {
