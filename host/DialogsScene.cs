@@ -18,9 +18,16 @@ public static partial class Scenes
         var twoButton = Add<TwoButtonDialog>("TwoButtonDialog", dialogs.transform);
         twoButton.gameObject.SetActive(false);
         Set(dialogs, "dialogTwoButton", twoButton);
-        Set(dialogs, "dialogPlayerInfo", Add<PlayerInfoDialog>("PlayerInfoDialog", dialogs.transform));
+        var info = Add<PlayerInfoDialog>("PlayerInfoDialog", dialogs.transform);
+        var nameInput = Add<tk2dInputField>("nameInput", info.transform);
+        Set(nameInput, "minLength", 1);
+        Set(info, "nameInput", nameInput);
+        Set(dialogs, "dialogPlayerInfo", info);
         Set(dialogs, "dialogLuckyWheel", BuildLuckyWheel(dialogs.transform));
-        Set(dialogs, "dialogRevive", Add<ReviveDialog>("ReviveDialog", dialogs.transform));
+        var revive = Add<ReviveDialog>("ReviveDialog", dialogs.transform);
+        foreach (var (field, method) in new[] { ("buttonAd", "OnReviveAdClicked"), ("buttonCoins", "OnReviveClicked"), ("buttonNoInternet", "OnReviveNoInternetClicked") })
+            Set(revive, field, Button(field, revive.transform, revive.gameObject, method));
+        Set(dialogs, "dialogRevive", revive);
         Set(dialogs, "dialogBuyLives", BuildBuyLives(dialogs.transform));
     }
 
@@ -57,9 +64,9 @@ public static partial class Scenes
         var lives = Add<DialogBuyLives>("DialogBuyLives", parent);
         lives.gameObject.SetActive(false);
         // ReloadButtons reads each button's collider and first child's sprite, and the price in the purchase's fourth child.
-        foreach (string name in new[] { "videoAdBtn", "coinsBtn", "inappBtn" })
+        foreach (var (name, method) in new[] { ("videoAdBtn", "OnLivesAdClicked"), ("coinsBtn", "OnLivesCoinsClicked"), ("inappBtn", "OnLivesInappClicked") })
         {
-            var button = Add<BoxCollider>(name, lives.transform);
+            var button = Button(name, lives.transform, lives.gameObject, method);
             Add<tk2dSlicedSprite>("sprite", button.transform);
             Set(lives, name, button.transform);
         }

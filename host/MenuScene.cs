@@ -14,8 +14,8 @@ public static partial class Scenes
         main.subScreens = pages;
         LevelPicker(Page<SubScreen, ArcadeWindow>(pages, "screenArcade"));
         BonusPicker(Page<SubScreen, BonusWindow>(pages, "screenBonus"));
-        Page<SubScreen, EndlessWindow>(pages, "screenEndless");
-        Page<SubScreen, MultiplayerWindow>(pages, "screenPins");
+        EndlessPages(Page<SubScreen, EndlessWindow>(pages, "screenEndless"));
+        MultiplayerPages(Page<SubScreen, MultiplayerWindow>(pages, "screenPins"));
         var shop = Page<ShopSubScreen, ShopWindow>(pages, "screenShop");
         var noSpins = Add<CountdownAnimation>("contentShopNoSpins", shop.transform);
         noSpins.isLuckyWheelTimer = true;
@@ -66,11 +66,7 @@ public static partial class Scenes
     /// <summary>The bonus window's one tab over its page of flag buttons BonusLevel1, BonusLevel2, ... and the captions of locked groups.</summary>
     static void BonusPicker(BonusWindow bonus)
     {
-        var tabs = Add<TabController>("tabs", Opened(bonus));
-        Set(bonus, "tabs", tabs);
-        Set(tabs, "tabs", Children<TabItem>("tab", tabs.transform, 1));
-        var content = Add<HorizontalScrollController>("content", tabs.transform);
-        Set(tabs, "content", content);
+        var content = Tabs(bonus, "tabBonus");
         var flags = Add<HorizontalBonusLevelItem>("bonusPage", content.transform);
         Set(content, "items", new HorizontalScrollItem[] { flags });
         LevelButtonItem[] levels = Children<LevelButtonItem>("BonusLevel", flags.transform, LevelHelper.FLAG_LABELS.Length);
@@ -78,6 +74,42 @@ public static partial class Scenes
             levels[i].name = "BonusLevel" + (i + 1);
         Set(flags, "levels", levels);
         Set(flags, "texts", Children<LocalizedTextPro3D>("unlockText", flags.transform, HorizontalBonusLevelItem.borders.Length));
+    }
+
+    /// <summary>The endless window's tabs over its leaderboard page and its achievements page, a row an achievement.</summary>
+    static void EndlessPages(EndlessWindow endless)
+    {
+        var content = Tabs(endless, "tabLeaderboard", "tabAchievements");
+        var leaderboard = Add<HorizontalLeaderboardItem>("leaderboardPage", content.transform);
+        var achievements = Add<HorizontalAchievementsItem>("achievementsPage", content.transform);
+        var kinds = (GameServicesController.Achievement[])System.Enum.GetValues(typeof(GameServicesController.Achievement));
+        AchievementUIItem[] rows = Children<AchievementUIItem>("achievement", achievements.transform, kinds.Length);
+        for (int i = 0; i < rows.Length; i++)
+            rows[i].achievement = kinds[i];
+        Set(achievements, "items", rows);
+        Set(content, "items", new HorizontalScrollItem[] { leaderboard, achievements });
+    }
+
+    /// <summary>The multiplayer window's tabs over its Playtomic leaderboard and its ranking page.</summary>
+    static void MultiplayerPages(MultiplayerWindow multiplayer)
+    {
+        var content = Tabs(multiplayer, "tabMultiplayerLeaderboard", "tabRanking");
+        var leaderboard = Add<HorizontalMultiplayerLeaderboardItem>("multiplayerLeaderboardPage", content.transform);
+        // The top three, and the two ranks before the player, the player's and the six after.
+        Set(leaderboard, "topPlayers", Children<PlayerUIItem>("topPlayer", leaderboard.transform, 3));
+        Set(leaderboard, "players", Children<PlayerUIItem>("player", leaderboard.transform, 9));
+        Set(content, "items", new HorizontalScrollItem[] { leaderboard, Add<HorizontalRankingItem>("rankingPage", content.transform) });
+    }
+
+    /// <summary>The window's tabs, buttons named names, over the scroll content that holds their pages.</summary>
+    static HorizontalScrollController Tabs(WindowController window, params string[] names)
+    {
+        var tabs = Add<TabController>("tabs", Opened(window));
+        Set(window, "tabs", tabs);
+        Set(tabs, "tabs", names.Select(name => Button(name, tabs.transform, tabs.gameObject, "OnTabPressed").AddComponent<TabItem>()).ToArray());
+        var content = Add<HorizontalScrollController>("content", tabs.transform);
+        Set(tabs, "content", content);
+        return content;
     }
 
     /// <summary>The window's opened group, where its content sits.</summary>

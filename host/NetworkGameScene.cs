@@ -42,7 +42,7 @@ public static partial class Scenes
         Set(tutorial, "textMessage", Add<TextMeshPro>("textMessage", window).gameObject.AddComponent<LocalizedTextPro3D>());
         Set(tutorial, "textTitle", Add<TextMeshPro>("textTitle", window).gameObject.AddComponent<LocalizedTextPro3D>());
         Set(game, "dialogTutorial", tutorial);
-        Set(game, "dialogTutorialButton", Add<tk2dUIItem>("dialogTutorialButton", window).gameObject);
+        Set(game, "dialogTutorialButton", Button("dialogTutorialButton", window, tutorial.gameObject, "OnButtonPressed"));
 
         var screens = Add<MultiplayerScreenManager>("MultiplayerScreenManager", null);
         Set(screens, "stateManager", game);

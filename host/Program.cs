@@ -33,8 +33,10 @@ public static class Program
                 EngineLoop.RunSeconds(float.Parse(cmd[1], CultureInfo.InvariantCulture));
                 break;
             case "tap":
-                // The play screen's full-screen button; in a match the players read the touch itself.
-                if (ScreenManager.Instance != null)
+                // The play screen's full-screen button; in a match the players read the touch itself. A shown dialog takes it.
+                if (Scenes.DialogShown())
+                    Console.WriteLine("the dialog takes the touch");
+                else if (ScreenManager.Instance != null)
                     Console.WriteLine(Scenes.Send("ScreenGameplay", "OnInput"));
                 else
                     EngineLoop.Click(Vector3.zero);
@@ -42,6 +44,10 @@ public static class Program
                 break;
             case "send":
                 Console.WriteLine(Scenes.Send(cmd[1], cmd[2]));
+                EngineLoop.Step();
+                break;
+            case "press":
+                Console.WriteLine(Scenes.Press(cmd[1]));
                 EngineLoop.Step();
                 break;
             case "type":

@@ -1,6 +1,8 @@
-// Stand-in for the Heyzap ads SDK (no ad network here): one ad slot; Fetch makes an ad available, Show uses it up
-// and reports the given display states at once.
+// Stand-in for the Heyzap ads SDK (no ad network here): one ad slot; Fetch makes an ad available, Show uses it up.
+// A full-screen ad pauses the app while it shows; closing it resumes the app before its closing states arrive,
+// as the network's queued messages reach a phone's game after the resume.
 using System;
+using UnityEngine;
 
 namespace Heyzap
 {
@@ -18,7 +20,7 @@ namespace Heyzap
 
         public bool IsAvailable() => available;
 
-        public void Show(string log, params string[] states)
+        public void Show(string log, params string[] closing)
         {
             if (!available)
             {
@@ -26,8 +28,11 @@ namespace Heyzap
                 return;
             }
             available = false;
-            UnityEngine.Debug.Log(log);
-            foreach (string state in states)
+            listener?.Invoke("show", Tag);
+            EngineLoop.SendApplicationPause(true);
+            Debug.Log(log);
+            EngineLoop.SendApplicationPause(false);
+            foreach (string state in closing)
                 listener?.Invoke(state, Tag);
         }
     }

@@ -15,6 +15,6 @@ namespace Heyzap
         public static bool IsAvailable() => slot.IsAvailable();
 
         public static void Show() => slot.Show("[heyzap] rewarded video shown, watched to the end and closed",
-            "show", "incentivized_result_complete", "hide");
+            "incentivized_result_complete", "hide");
     }
 }

@@ -13,6 +13,6 @@ namespace Heyzap
 
         public static bool IsAvailable() => slot.IsAvailable();
 
-        public static void Show() => slot.Show("[heyzap] interstitial shown and closed", "show", "hide");
+        public static void Show() => slot.Show("[heyzap] interstitial shown and closed", "hide");
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        // No price is known unless a test gives one (StoreStandIn.SetPriceForTest).
+        // The store stand-in fills the price from its catalogue (StoreStandIn).
         public string localizedPriceString { get; internal set; } = string.Empty;
         public decimal localizedPrice { get; internal set; }
     }

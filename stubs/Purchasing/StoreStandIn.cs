@@ -1,13 +1,21 @@
 // Stand-in for the app store behind Unity IAP (no store here): nothing is paid, so every purchase the game starts
-// is declined; only a test's own call completes one. Prices are unknown unless a test sets them.
+// is declined; only a test's own call completes one. Each product has its catalogue price unless a test sets another.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
     public static class StoreStandIn
     {
-        static readonly Dictionary<string, KeyValuePair<string, decimal>> prices = new Dictionary<string, KeyValuePair<string, decimal>>();
+        // The store's catalogue, in US dollars, as its console lists the products the game registers.
+        static readonly Dictionary<string, KeyValuePair<string, decimal>> prices = new[]
+        {
+            ("remove_ads", 2.99m), ("aa.night", 1.99m), ("lucky.wheel.72", 0.99m),
+            ("crazy.aa.coins.1", 0.99m), ("aa.crazy.coins.2", 2.99m), ("aa.game.coins.3", 4.99m), ("aa.crazy.offer1", 3.99m),
+            ("crazy.aa.offer.2", 3.99m), ("color.pin.offer.3", 3.99m), ("aa.game.offer.4", 3.99m), ("aa.crazy.game.0", 3.99m),
+        }.ToDictionary(p => p.Item1, p => new KeyValuePair<string, decimal>("$" + p.Item2.ToString("0.00", CultureInfo.InvariantCulture), p.Item2));
         static StandInStoreController controller;
         static int transactions;
 

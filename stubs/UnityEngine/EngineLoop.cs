@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<int, KeyValuePair<string, Action>> s_Scenes = new Dictionary<int, KeyValuePair<string, Action>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int s_Running, s_BuildDepth, s_QueuedScene = -1;
-        static bool s_HasPending;
+        static bool s_HasPending, s_Launched;
 
         const BindingFlags k_Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -68,6 +68,12 @@ namespace UnityEngine
             try { scene.Value(); }
             finally { s_BuildDepth--; }
             FinishBuild();
+            // As Unity does at launch: every behaviour hears OnApplicationPause(false) after Awake, before Start.
+            if (!s_Launched)
+            {
+                s_Launched = true;
+                SendApplicationPause(false);
+            }
         }
 
         /// <summary>Destroys every object (kept and prefabs too), drops coroutines, queues, input and pending notifications; time back to 0.</summary>
@@ -80,7 +86,7 @@ namespace UnityEngine
             s_EndOfFrame.Clear();
             s_DestroyQueue.Clear();
             Exceptions.Clear();
-            s_HasPending = false;
+            s_HasPending = s_Launched = false;
             s_QueuedScene = -1;
             QuitRequested = false;
             Time.Reset();
