@@ -85,7 +85,7 @@ public class Analytics : MonoBehaviour
     public GoogleAnalyticsV4 googleAnalytics;
     private bool bFirstLevelSent;
 
-    private Analytics instance;
+    private static Analytics instance;
     private string text;
     private bool logEnabled;
     void Awake()

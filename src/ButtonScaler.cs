@@ -37,9 +37,11 @@ public class ButtonScaler : MonoBehaviour
         rectImage = GetComponent<RectTransform>();
     }
     /// <summary>
-    /// Every enable restarts from startScale and waits startDelay again before the first pulse.
+    /// Every enable stops the last pulse, restarts from startScale and waits startDelay again
+    /// before the first pulse.
     /// </summary>
     void OnEnable() {
+        rectImage.DOKill();
         rectImage.localScale = startScale;
         isRunning = false;
         currDelay = 0f;

@@ -134,9 +134,10 @@ public class CPNetworkManager : NetworkManager
 		else
 		{
 			Debug.LogError("CPNetworkManager.OnMatchList(): List match failed! -> Retry");
-			// A failed listing retries immediately, with no delay or limit. The bot timer in
-			// Update still runs meanwhile.
-			FindMatch();
+			// A failed listing retries only while the search runs; the bot taking over or a
+			// disconnect ends it.
+			if (isSearching)
+				FindMatch();
 		}
 	}
 

@@ -57,12 +57,14 @@ public class ControlsPanelItem : MonoBehaviour
         }
     }
     /// <summary>
-    /// Showing pops the badge in from zero, then pulses it between 1 and 1.2 forever. Hiding kills
-    /// that loop before shrinking. If no badge was shown, it is just deactivated.
+    /// Showing stops any running shrink or pulse, pops the badge in from zero, then pulses it
+    /// between 1 and 1.2 forever. Hiding kills that loop before shrinking. If no badge was shown,
+    /// it is just deactivated.
     /// </summary>
     public void SetNotifiaction(bool active) {
         if(active) {
             isNotification = true;
+            sprNotification.DOKill();
             sprNotification.gameObject.SetActive(true);
             sprNotification.scale = Vector3.zero;
             sprNotification.DOScale(Vector3.one, 0.15f).SetEase(Ease.OutBack);

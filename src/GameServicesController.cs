@@ -176,8 +176,8 @@ public class GameServicesController : MonoBehaviour
             case "YOUR_ACHIEVEMENT_ID_YELLOW10" : return Achievement.yellow10;
         }
 
-        // Any ID not listed here maps to yellow10, so a completed achievement with an unknown ID
-        // sets yellow10's local flag.
+        // Any ID not listed here maps to yellow10; LoadAchievements skips an ID that does not map
+        // back to itself.
         return Achievement.yellow10;
     }
    
@@ -204,7 +204,7 @@ public class GameServicesController : MonoBehaviour
                 {
                     foreach (IAchievement fetchedAch in achievements)
                     {
-                        if (fetchedAch.completed)
+                        if (fetchedAch.completed && GetAchievementId(GetAchievementByGID(fetchedAch.id)) == fetchedAch.id)
                         {
                             // The key is the enum member's name, the same key SyncOnLogin reads,
                             // so renaming a member orphans its stored flag.

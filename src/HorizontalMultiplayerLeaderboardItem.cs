@@ -23,7 +23,7 @@ public class HorizontalMultiplayerLeaderboardItem : HorizontalScrollItem
 
     /// <summary>
     /// Milliseconds until the weekly reset. It stays zero until the top-three request succeeds, and
-    /// Update counts it down every frame.
+    /// Update counts it down to zero.
     /// </summary>
     private  long timeToReset = 0L;
 
@@ -115,7 +115,7 @@ public class HorizontalMultiplayerLeaderboardItem : HorizontalScrollItem
     private void Update()
     {
         // Counts down even for all-time boards, but the text is only written for weekly ones.
-        timeToReset -= (long)(Time.deltaTime * 1000);
+        timeToReset = System.Math.Max(0L, timeToReset - (long)(Time.deltaTime * 1000));
         if (!allTime)
         {
             timerText.text = milsToTime(timeToReset);

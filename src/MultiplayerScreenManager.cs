@@ -82,7 +82,7 @@ public class MultiplayerScreenManager : MonoBehaviour
         if (pauseStatus && stateManager.CurrentState != CPNGameManager.State.Finish && stateManager.p2)
         {
             // Scores always add up to 3 stars, e.g. opponent 2 gives local 1.
-            stateManager.UpdateScores(stateManager.OpponentPlayer.stateBar.Stars, 3 - stateManager.OpponentPlayer.stateBar.Stars);
+            stateManager.UpdateScores(3 - stateManager.OpponentPlayer.stateBar.Stars, stateManager.OpponentPlayer.stateBar.Stars);
             CPNetworkManager.Instance.Disconnect(delegate(CPNetworkManager sender)
             {
                 ScenesManager.Instance.SetExtraData(2);
@@ -144,7 +144,7 @@ public class MultiplayerScreenManager : MonoBehaviour
         SoundManager.Instance.PlaySound(SoundManager.Instance.soundWin);
         SoundManager.Instance.FadeMusic(0.1f, 0.2f, 1.8f);
 
-        if (AdsController.Instance.IsInterstitialAvailable())
+        if (AdsController.Instance != null && AdsController.Instance.IsInterstitialAvailable())
         {
             AdsController.Instance.ShowInterstitial();
         }

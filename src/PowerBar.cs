@@ -59,16 +59,17 @@ public class PowerBar : MonoBehaviour {
   }
 
   void AnimateFill () {
-    // Stops any running fill tween so rapid calls don't fight over the dimensions.
+    // Stops any running fill tween, each of which carries sprFill as its id, so rapid calls don't
+    // fight over the dimensions.
     DOTween.Kill (sprFill);
     // At the maximum, the fill grows to full and then drains to empty, because the bonus has been
     // used.
     if (value == MAX_VALUE) {
-      DOTween.To (() => sprFill.dimensions, x => sprFill.dimensions = x, new Vector2 (sprFill.dimensions.x, TILESIZE * value), 0.1f).SetEase (Ease.Linear).OnComplete (() => {
-        DOTween.To (() => sprFill.dimensions, x => sprFill.dimensions = x, new Vector2 (sprFill.dimensions.x, 0), 0.1f).SetDelay (0.05f).SetEase (Ease.Linear);
+      DOTween.To (() => sprFill.dimensions, x => sprFill.dimensions = x, new Vector2 (sprFill.dimensions.x, TILESIZE * value), 0.1f).SetEase (Ease.Linear).SetId (sprFill).OnComplete (() => {
+        DOTween.To (() => sprFill.dimensions, x => sprFill.dimensions = x, new Vector2 (sprFill.dimensions.x, 0), 0.1f).SetDelay (0.05f).SetEase (Ease.Linear).SetId (sprFill);
       });
     } else {
-      DOTween.To (() => sprFill.dimensions, x => sprFill.dimensions = x, new Vector2 (sprFill.dimensions.x, TILESIZE * value), 0.1f).SetEase (Ease.Linear);
+      DOTween.To (() => sprFill.dimensions, x => sprFill.dimensions = x, new Vector2 (sprFill.dimensions.x, TILESIZE * value), 0.1f).SetEase (Ease.Linear).SetId (sprFill);
     }
   }
 

@@ -47,6 +47,7 @@ public class ReviveDialog : BaseDialog
 
     private void OnReviveNoInternetClicked() {
         PAUSE_TIMER = true;
+        noInternetPopup.gameObject.SetActive(true);
         // The popup slides in, widens, stays for 1.5 seconds, then shrinks and slides back before
         // the timer resumes.
         noInternetPopup.DOLocalMoveY(-3.63f,0.25f).OnComplete(()=>{

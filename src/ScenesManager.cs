@@ -227,16 +227,15 @@ public class ScenesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits until the main scene or the main screen is active, then until a screen object exists.
+    /// Waits until the main screen of the main scene is active, then until a screen object exists.
     /// It shows whatever offer is due at that moment, which may differ from offerID.
     /// </summary>
     IEnumerator SpecialOfferMenuDelayer(int offerID)
     {
         shouldShowNotificationForOffer = offerID;
 
-        // The loop exits as soon as either condition holds, that is, the main scene or the main
-        // screen.
-        while (ScreenManager.currentScrType != ScreenManager.ScreenType.Main && activeScene != SceneName.Main)
+        // The loop exits only once both hold: the main scene and the main screen.
+        while (ScreenManager.currentScrType != ScreenManager.ScreenType.Main || activeScene != SceneName.Main)
         {
             yield return new WaitForSeconds(0.15f);
         }
@@ -817,7 +816,11 @@ public class ScenesManager : MonoBehaviour
 
     public void StartSpecialOfferNight()
     {
-        StartCoroutine(SpecialOfferMenuDelayer(4));
+        if (specialOfferMenuDelayer != null)
+        {
+            StopCoroutine(specialOfferMenuDelayer);
+        }
+        specialOfferMenuDelayer = StartCoroutine(SpecialOfferMenuDelayer(4));
     }
     
     private Coroutine showBuyThemeDialogCoroutine = null;

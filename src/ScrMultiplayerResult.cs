@@ -132,8 +132,7 @@ public class ScrMultiplayerResult : MonoBehaviour {
         }
 
         textNameMid.gameObject.SetActive (true);
-        // This copies the top label's RGB, so the middle name takes the top name's colour.
-        textNameMid.color = new Color (textNameTop.color.r, textNameTop.color.g, textNameTop.color.b, 0);
+        textNameMid.color = new Color (textNameMid.color.r, textNameMid.color.g, textNameMid.color.b, 0);
         foreach (tk2dBaseSprite star in starsMid) {
           star.gameObject.SetActive (true);
           star.color = new Color (star.color.r, star.color.g, star.color.b, 0);

@@ -159,10 +159,10 @@ public class ScreenMain : Screen
 
 	public IEnumerator AddCoinsAnimation(int amount, float delay = 0.3f)
 	{
-		// The final coin total is captured before the loop so integer division losses in the
-		// per-frame steps are corrected afterwards; e.g. 1500 over 60 frames adds 25 a frame, then
-		// the exact total is set.
-		int result = DataController.shopData.coins + amount;
+		// What the per-frame steps leave of the amount is added afterwards, so integer division
+		// losses are made up and coins changed meanwhile are kept; e.g. 1510 over 60 frames adds 25
+		// a frame, then 10.
+		int rest = amount;
 		// Frames approximate one second of animation at the current frame rate; at 60 fps
 		// deltaTime is about 0.0167, giving 60 steps.
 		int frames = (int)(1f / Time.deltaTime);
@@ -173,13 +173,13 @@ public class ScreenMain : Screen
 			for (int i = 0; i < frames; i++)
 			{
 				DataController.shopData.coins += amount / frames;
+				rest -= amount / frames;
 				this.ReloadCoinsAndLivesIndicator();
 				yield return new WaitForEndOfFrame();
 			}
 		}
-		// Assigning the precomputed result makes the total exact even if amount was not divisible
-		// by frames.
-		DataController.shopData.coins = result;
+		// Adding the rest makes the total exact even if amount was not divisible by frames.
+		DataController.shopData.coins += rest;
 		this.ReloadCoinsAndLivesIndicator();
 		DataController.SavePlayer();
 		yield break;
@@ -352,8 +352,8 @@ public class ScreenMain : Screen
 	public void HideSpecialOfferButton()
 	{
 		Debug.Log("Hide special offer button");
-		this.crazyOfferBtn.transform.DOLocalMoveY(1.32f, 0.2f, false);
 		this.crazyOfferBtn.transform.DOComplete(false);
+		this.crazyOfferBtn.transform.DOLocalMoveY(1.32f, 0.2f, false);
 		this.luckyWheelButton.DOComplete(false);
 		// The wheel takes the freed slot only when online, allowed, outside the shop and not
 		// heading to the shop.

@@ -20,6 +20,17 @@ public class TextDotAnimation : MonoBehaviour
         StartCoroutine(AnimateDots());
     }
 
+    /// <summary>
+    /// Deactivating the object ends the animation, so every later enable starts it again.
+    /// </summary>
+    private void OnEnable()
+    {
+        if (text != null)
+        {
+            StartCoroutine(AnimateDots());
+        }
+    }
+
     IEnumerator AnimateDots()
     {
         string dots = string.Empty;

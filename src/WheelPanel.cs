@@ -103,6 +103,7 @@ public class WheelPanel : MonoBehaviour
     public void OnClick()
     {
         isClicked = true;
+        diff = 0f;
 
         if(c == null)
         {

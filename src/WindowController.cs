@@ -240,6 +240,12 @@ public abstract class WindowController : MonoBehaviour
 
         yield return StartCoroutine(goClosedState.Hide());
 
+        // A close clicked meanwhile has taken over the window.
+        if (currState != State.Opened)
+        {
+            yield break;
+        }
+
         goClosedState.gameObject.SetActive(false);
         goOpenedState.gameObject.SetActive(true);
 

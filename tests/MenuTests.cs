@@ -44,6 +44,16 @@ public class MenuTests
         Assert.Equal(path, ScreenManager.Instance.extras.GetString(Keys.KEY_LEVEL_PATH));
     }
 
+    [Fact]
+    public void LockedBonusGroupNamesItsOwnUnlockLevel()
+    {
+        StartAt(35);
+        Play.Run("wait 1", "send ControlsPanel OnBonusClicked", "wait 1", "send BonusWindow OnButtonClicked", "wait 1",
+            "send BonusLevel56 OnClicked", "wait 1");
+        var message = Play.Find<TutorialDialog>().transform.Find("textMessage").GetComponent<SmartLocalization.Editor.LocalizedTextPro3D>();
+        Assert.EndsWith(" " + LevelHelper.GetFormattedLevel(81), message.textObject.text);
+    }
+
     [Theory]
     [InlineData(15, false, false)]
     [InlineData(16, false, true)]

@@ -48,6 +48,18 @@ public class MultiplayerTests
     }
 
     [Fact]
+    public void GoingToTheBackgroundMidMatchGivesTheLocalSideTheStarsTheOpponentLacks()
+    {
+        CPNGameManager game = StartMatch(1);
+        Play.Run("wait 16");
+        Assert.Equal(0, game.OpponentPlayer.stateBar.Stars);
+        Play.Run("pause", "wait 1");
+        // 3 stars to 0: a win against an equal Elo, 30 and the 3 stars.
+        Assert.Equal(533, ZPlayerPrefs.GetInt(Keys.KEY_PLAYER_ELO, 0, true));
+        Assert.Equal(ScenesManager.SceneName.Main, ScenesManager.Instance.activeScene);
+    }
+
+    [Fact]
     public void BackWhileSearchingReturnsToMenuAndNoBotComes()
     {
         StartMatch(1);
