@@ -1,4 +1,4 @@
-// Issue 4: the save across a restart, lives that come back while the game is closed, timed offers and the wheel.
+// The save across a restart, lives that come back while the game is closed, timed offers and the wheel.
 using System;
 using System.Linq;
 using Area730.Notifications;

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: a level is won by steady taps; a wrong colour and a dot on a dot lose; endless; revive.
+// A level is won by steady taps; a wrong colour and a dot on a dot lose; endless; revive.
 public class GameplayTests
 {
     static void CloseTutorial() => Play.Run("wait 1", "send TutorialDialog OnButtonPressed", "wait 1");

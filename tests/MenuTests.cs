@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the menu's pages, the locked modes, the shop's purchases and the daily spin.
+// The menu's pages, the locked modes, the shop's purchases and the daily spin.
 public class MenuTests
 {
     /// <summary>A second start (the menu, not the first session's level) with the player at level.</summary>

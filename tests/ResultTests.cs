@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the result screen pays wins, takes lives and starts the night theme trial.
+// The result screen pays wins, takes lives and starts the night theme trial.
 public class ResultTests
 {
     /// <summary>What ScreenGameplay leaves in the extras for a campaign level before GoToResult shows the result.</summary>

@@ -1,4 +1,4 @@
-// Issue 5: sounds and settings, rewarded videos, countdowns and the lucky wheel, each through scene Main.
+// Sounds and settings, rewarded videos, countdowns and the lucky wheel, each through scene Main.
 using System;
 using System.IO;
 using System.Threading;

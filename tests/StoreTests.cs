@@ -1,4 +1,4 @@
-// Issue 3: the start with its services, in-app purchases (unpaid unless a test lets one through) and the reminders on pause.
+// The start with its services, in-app purchases (unpaid unless a test lets one through) and the reminders on pause.
 using System;
 using System.Linq;
 using Area730.Notifications;

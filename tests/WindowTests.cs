@@ -4,7 +4,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Issue 14: the endless and multiplayer windows' pages, and a button pressed as a touch presses it.
+// The endless and multiplayer windows' pages, and a button pressed as a touch presses it.
 public class WindowTests
 {
     static T[] Shown<T>() where T : Component => EngineLoop.AllObjects()
