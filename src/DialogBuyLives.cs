@@ -62,15 +62,15 @@ public class DialogBuyLives : BaseDialog
 
     public void ReloadButtons()
     {
-        // 15 is the life cap, and the refill timer is hidden when lives are full.
-        if(DataController.shopData.currentLives == 15) {
+        // The refill timer is hidden when lives are full.
+        if(DataController.shopData.currentLives == GameConfig.MAX_LIVES_COUNT) {
             livesTimeCounter.SetActive(false);
         } else {
             livesTimeCounter.SetActive(true);
         }
         // A video grants 2 lives, so it is offered only if that stays within the cap. For example,
         // 13 lives still allows it, but 14 does not.
-        if(AdsController.Instance.HasRewardedVideo() && (DataController.shopData.currentLives+2)<=15) {
+        if(AdsController.Instance.HasRewardedVideo() && (DataController.shopData.currentLives+GameConfig.LIVES_FOR_VIDEO)<=GameConfig.MAX_LIVES_COUNT) {
             videoAdBtn.GetComponent<BoxCollider>().enabled = true;
             videoAdBtn.GetChild(0).GetComponent<tk2dSlicedSprite>().color = Color.white;
         } else {

@@ -48,15 +48,15 @@ public class EndlessWindow : WindowController
         }
     }
     /// <summary>
-    /// Switches sprites and texts between the locked and unlocked looks. Level 16 is the unlock
-    /// level shown here and in the click dialog, so change both together.
+    /// Switches sprites and texts between the locked and unlocked looks. The locked look names
+    /// GameConfig.ENDLESS_UNLOCK_LEVEL, as does the click dialog.
     /// </summary>
     public void InitState(bool locked) {
         this.locked = locked;
         if(locked) {
             window.SetSprite("dialog_header/5");
             sprButtonBg.SetSprite("play_icon_bg/2");
-            textSmall.textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Game.UnlockAt"), LevelHelper.GetFormattedLevel(16));
+            textSmall.textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Game.UnlockAt"), LevelHelper.GetFormattedLevel(GameConfig.ENDLESS_UNLOCK_LEVEL));
             textBig.text = LanguageManager.Instance.GetTextValue("Dialog.Endless.Title");
         }
         else {
@@ -114,7 +114,7 @@ public class EndlessWindow : WindowController
             }
             ScreenManager.Instance.dialogController.ShowText(null, BaseDialog.ResultState.Negative,
                 LanguageManager.Instance.GetTextValue("Dialog.Endless.Title"),
-                string.Format(LanguageManager.Instance.GetTextValue("Dialog.Endless.Message"), 16.ToString()), false);
+                string.Format(LanguageManager.Instance.GetTextValue("Dialog.Endless.Message"), GameConfig.ENDLESS_UNLOCK_LEVEL.ToString()), false);
             return;
         }
         base.OnButtonClicked();

@@ -67,9 +67,7 @@ public class MultiplayerWindow : WindowController
         {
             window.SetSprite("dialog_header/5");
             sprButtonBg.SetSprite("play_icon_bg/2");
-            // The unlock level shown here, 25, must match the number in the locked dialog in
-            // OnButtonClicked.
-            textSmall.textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Game.UnlockAt"), LevelHelper.GetFormattedLevel(25));
+            textSmall.textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Game.UnlockAt"), LevelHelper.GetFormattedLevel(GameConfig.MULTIPLAYER_UNLOCK_LEVEL));
         }
         else
         {
@@ -147,7 +145,7 @@ public class MultiplayerWindow : WindowController
             // Clicks that land during a panel scroll are ignored, so the locked dialog doesn't
             // open by accident.
             if(SubScreenController.IsScrolling) return;
-            ScreenManager.Instance.dialogController.ShowText(null,BaseDialog.ResultState.Negative, LanguageManager.Instance.GetTextValue("Dialog.Endless.Title"), string.Format(LanguageManager.Instance.GetTextValue("Dialog.Endless.Message"), 25.ToString()),false);
+            ScreenManager.Instance.dialogController.ShowText(null,BaseDialog.ResultState.Negative, LanguageManager.Instance.GetTextValue("Dialog.Endless.Title"), string.Format(LanguageManager.Instance.GetTextValue("Dialog.Endless.Message"), GameConfig.MULTIPLAYER_UNLOCK_LEVEL.ToString()),false);
         }
         else
         {

@@ -60,7 +60,7 @@ public class PinsWindow : WindowController {
 		if (locked) {
 			window.SetSprite("dialog_header/5");
 			sprButtonBg.SetSprite("play_icon_bg/2");
-			textSmall.textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Game.UnlockAt"), LevelHelper.GetFormattedLevel(25));
+			textSmall.textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Game.UnlockAt"), LevelHelper.GetFormattedLevel(GameConfig.MULTIPLAYER_UNLOCK_LEVEL));
 		}  else {
 			window.SetSprite("dialog_header/0");
 			sprButtonBg.SetSprite("play_icon_bg/3");
@@ -127,7 +127,7 @@ public class PinsWindow : WindowController {
 			}
 			ScreenManager.Instance.dialogController.ShowText(null, BaseDialog.ResultState.Negative, 
 				LanguageManager.Instance.GetTextValue("Dialog.Endless.Title"), 
-				string.Format(LanguageManager.Instance.GetTextValue("Dialog.Endless.Message"), 25.ToString()), false);
+				string.Format(LanguageManager.Instance.GetTextValue("Dialog.Endless.Message"), GameConfig.MULTIPLAYER_UNLOCK_LEVEL.ToString()), false);
 			return;
 		}
 		base.OnButtonClicked();

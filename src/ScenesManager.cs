@@ -358,7 +358,7 @@ public class ScenesManager : MonoBehaviour
     /// </summary>
     public static void ScheduleFullLivesNotification()
     {
-        var fulllives = DataController.shopData.currentLivesStartTime + DataController.GetMissingLives() * 900000L;
+        var fulllives = DataController.shopData.currentLivesStartTime + DataController.GetMissingLives() * GameConfig.LIVES_REGENERATION_DELTA_TIME_MSEC;
         if (DataController.CurrentTimeMillis < fulllives)
         {
             var builder = new Area730.Notifications.NotificationBuilder(
@@ -929,12 +929,12 @@ public class ScenesManager : MonoBehaviour
                 switch (result)
                 {
                     case BaseDialog.ResultState.Lives_Video:
-                        ScreenManager.Instance.AddLife(2);
+                        ScreenManager.Instance.AddLife(GameConfig.LIVES_FOR_VIDEO);
                         break;
                     case BaseDialog.ResultState.Lives_Coins:
                         // Coins are deducted here with no balance check in this method.
                         DataController.shopData.coins -= 700;
-                        ScreenManager.Instance.AddLife(5);
+                        ScreenManager.Instance.AddLife(GameConfig.LIVES_FOR_COINS);
                         break;
                     case BaseDialog.ResultState.Lives_Inapp:
                         ScreenManager.Instance.AddLife(-1);

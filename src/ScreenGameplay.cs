@@ -236,9 +236,9 @@ public class ScreenGameplay : Screen
         manager.extras.AddBool(Keys.KEY_WIN, true);
         manager.extras.AddBool(Keys.KEY_FIRST_WIN, false);
 
-        // 360 is the last campaign level: levels up to 359 have a next one. Winning 360 sets
-        // KEY_LASTLEVEL and does not advance progress.
-        if (level + 1 <= 360)
+        // LevelHelper.LAST_LEVEL (360) is the last campaign level: levels up to 359 have a next
+        // one. Winning 360 sets KEY_LASTLEVEL and does not advance progress.
+        if (level + 1 <= LevelHelper.LAST_LEVEL)
         {
             manager.extras.AddBool(Keys.KEY_LASTLEVEL, false);
             // Progress advances only when the won level is the player's current one; replays leave

@@ -92,13 +92,13 @@ public class ScreenMain : Screen
 		{
 			UnityEngine.Debug.Log("Lives countdown ended " + DataController.shopData.currentLives);
 			// Lives are capped at 15; the increment never pushes past the cap.
-			if (DataController.shopData.currentLives < 15)
+			if (DataController.shopData.currentLives < GameConfig.MAX_LIVES_COUNT)
 			{
 				DataController.shopData.currentLives++;
 			}
 			// At the cap the timer shows the max text and the refill start time is cleared to 0 so
 			// no countdown runs.
-			if (DataController.shopData.currentLives == 15)
+			if (DataController.shopData.currentLives == GameConfig.MAX_LIVES_COUNT)
 			{
 				this.livesButton.timerText.text = LanguageManager.Instance.GetTextValue("Menu.Max");
 				ScreenManager.Instance.dialogController.GetLivesDialog.timerText.text = LanguageManager.Instance.GetTextValue("Menu.Max");

@@ -216,9 +216,9 @@ public class ScreenManager : MonoBehaviour
 		{
 			// Extra lives are trimmed so the total never passes 15; e.g. 13 lives plus 5 adds only
 			// 2.
-			if (DataController.shopData.currentLives + amount > 15)
+			if (DataController.shopData.currentLives + amount > GameConfig.MAX_LIVES_COUNT)
 			{
-				amount = 15 - DataController.shopData.currentLives;
+				amount = GameConfig.MAX_LIVES_COUNT - DataController.shopData.currentLives;
 			}
 			DataController.shopData.currentLives += amount;
 			this.particles_hearths.Play();
