@@ -60,7 +60,7 @@ public class HorizontalBonusLevelItem : HorizontalScrollItem
                     texts[textIndex].transform.localPosition = new Vector3(texts[textIndex].transform.localPosition.x, posY + 1.2f, texts[textIndex].transform.localPosition.z);
                     texts[textIndex].textObject.text = string.Format(LanguageManager.Instance.GetTextValue("Flags.UnlockBorder"), LevelHelper.GetFormattedLevel(unlockLvls[borderCount]));
                     texts[textIndex].textObject.color = Util.SetAlphaColor(texts[textIndex].textObject, 0f);
-                    texts[textIndex].textObject.DOFade(1f, 0.2f).SetDelay(0.1f + (int)(i / 5) * 0.03f);
+                    texts[textIndex].textObject.DOFade(1f, 0.2f).SetDelay(0.1f + i / 5 * 0.03f);
                     textIndex++;
                 }
                 // borderCount stops at the last index, so after the final border it keeps
@@ -81,7 +81,7 @@ public class HorizontalBonusLevelItem : HorizontalScrollItem
             else {
                 levels[i].Init(i + 1, LevelHelper.FLAG_LABELS[i], LevelButtonItem.State.Locked, posY, numberData, "bonus_1/");
             }
-            levels[i].Show(0.1f + (int)(i / 5) * 0.03f);
+            levels[i].Show(0.1f + i / 5 * 0.03f);
         }
         // Only the first textLength captions are in use, and Update checks only those.
         textLength = textIndex;

@@ -15,11 +15,11 @@ public class HorizontalLevelItem : HorizontalScrollItem
         scroll.Value = 0f;
         OnScrollValueChanged();
         int currLevel = DataController.PlayerData.GetCurrentLevel();
-        int currEnum = LevelHelper.GetLevelEpisode(currLevel);
+        int currEpisode = LevelHelper.GetLevelEpisode(currLevel);
         // Pages before the player's episode are all completed and pages after are all locked. On
         // the current page, if the level is number 7 of its episode, buttons 1–6 are completed, 7
         // is current and the rest are locked.
-        if(numberData == currEnum) {
+        if(numberData == currEpisode) {
             int current = LevelHelper.GetNumberInEpisode(currLevel);
             int levelCounter = 0;
             for(int i = 0; i < levels.Length; i++) {
@@ -34,19 +34,19 @@ public class HorizontalLevelItem : HorizontalScrollItem
                     levels[i].Init(i + 1, LevelButtonItem.State.Locked, numberData);
                 }
                 // Rows of five appear 0.03 s apart after a 0.1 s start, so button 12 waits 0.16 s.
-                levels[i].Show(0.1f + (int)(i / 5) * 0.03f);
+                levels[i].Show(0.1f + i / 5 * 0.03f);
             }
         }
-        else if(numberData > currEnum) {
+        else if(numberData > currEpisode) {
             for(int i = 0; i < levels.Length; i++) {
                 levels[i].Init(i + 1, LevelButtonItem.State.Locked, numberData);
-                levels[i].Show(0.1f + (int)(i / 5) * 0.03f);
+                levels[i].Show(0.1f + i / 5 * 0.03f);
             }
         }
         else {
             for(int i = 0; i < levels.Length; i++) {
                 levels[i].Init(i + 1, LevelButtonItem.State.Completed, numberData);
-                levels[i].Show(0.1f + (int)(i / 5) * 0.03f);
+                levels[i].Show(0.1f + i / 5 * 0.03f);
             }
         }
     }

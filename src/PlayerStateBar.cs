@@ -62,14 +62,14 @@ public class PlayerStateBar : MonoBehaviour {
           textName.alignment = TextAlignmentOptions.MidlineRight;
 
           for (int i = 0; i < starSprites.Length; i++) {
-            starSprites [i].transform.localPosition = new Vector3 (-0.5f - (float)i * 1, starSprites [i].transform.localPosition.y, starSprites [i].transform.localPosition.z);
+            starSprites [i].transform.localPosition = new Vector3 (-0.5f - i, starSprites [i].transform.localPosition.y, starSprites [i].transform.localPosition.z);
           }
           break;
         case TextContainerAnchors.TopLeft:
           textName.alignment = TextAlignmentOptions.MidlineLeft;
 
           for (int i = 0; i < starSprites.Length; i++) {
-            starSprites [i].transform.localPosition = new Vector3 (0.5f + (float)i * 1, starSprites [i].transform.localPosition.y, starSprites [i].transform.localPosition.z);
+            starSprites [i].transform.localPosition = new Vector3 (0.5f + i, starSprites [i].transform.localPosition.y, starSprites [i].transform.localPosition.z);
           }
           break;
       }

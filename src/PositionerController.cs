@@ -73,7 +73,7 @@ public class PositionerController : MonoBehaviour
 		else
 		{
 			transform.localScale += Vector3.one * speed * Time.smoothDeltaTime;
-			if(transform.localScale.x > 1f * maxScale)
+			if(transform.localScale.x > maxScale)
 			{
 				transform.localScale = Vector3.one * maxScale;
 				scaledown = true;

@@ -368,7 +368,7 @@ public class ScenesManager : MonoBehaviour
 
             builder.setTicker(SmartLocalization.LanguageManager.Instance.GetTextValue("Notification.Lives"))
                 .setDefaults((int)Area730.Notifications.AndroidNotifications.NotificationDefaults.Vibration)
-                .setDelay((long)(fulllives - DataController.CurrentTimeMillis))
+                .setDelay(fulllives - DataController.CurrentTimeMillis)
                 .setAutoCancel(true)
                 .setSmallIcon("ic_notification_white")
                 .setLargeIcon("ic_notification");
@@ -403,7 +403,7 @@ public class ScenesManager : MonoBehaviour
 
             builder.setTicker(wheelBody)
                 .setDefaults((int)Area730.Notifications.AndroidNotifications.NotificationDefaults.Vibration)
-                .setDelay((long)(wheelNext - DataController.CurrentTimeMillis))
+                .setDelay(wheelNext - DataController.CurrentTimeMillis)
                 .setAutoCancel(true)
                 .setSmallIcon("ic_notification_white")
                 .setLargeIcon("ic_notification");

@@ -85,7 +85,7 @@ public class ShopWindow : WindowController {
 			} else {
 				// Offset 3 maps offer index 0..4 onto BONUS_1..BONUS_SPECIAL; it relies on the
 				// enum order staying fixed.
-				ShowSpecialItem((SpecialItem)((int)(DataController.SpecialOfferToShowInGame() + 3)));
+				ShowSpecialItem((SpecialItem)(DataController.SpecialOfferToShowInGame() + 3));
 			}
 
 			//IN-app
@@ -298,8 +298,8 @@ public class ShopWindow : WindowController {
 		} else  {
 			// With other currencies, the whole part of the estimate is joined to the decimal
 			// digits of the remove-ads price.
-			float f = IAPurchaser.GetPriceFloat(IAPurchaser.productIDRemoveAds) + IAPurchaser.GetPriceFloat(IAPurchaser.productIDcoins3)/2 + IAPurchaser.GetPriceFloat(IAPurchaser.productIDRemoveAds);
-			string result = f.ToString();
+			float estimate = IAPurchaser.GetPriceFloat(IAPurchaser.productIDRemoveAds) + IAPurchaser.GetPriceFloat(IAPurchaser.productIDcoins3)/2 + IAPurchaser.GetPriceFloat(IAPurchaser.productIDRemoveAds);
+			string result = estimate.ToString();
 			try {
 				string restPart = IAPurchaser.GetPriceFloat(IAPurchaser.productIDRemoveAds).ToString().Split('.')[1];
 				crazyOfferPrice.text = result.Split('.')[0] + "." + restPart;

@@ -90,7 +90,7 @@ public class SubScreenController : MonoBehaviour
 		}
 	}
 
-	private MultiplayerWindow PinsWindow
+	private MultiplayerWindow MultiplayerWindow
 	{
 		get
 		{
@@ -112,14 +112,14 @@ public class SubScreenController : MonoBehaviour
 		{
 			SubScreen screen = this.GetScreen((Item)i);
 			screen.transform.DOKill(false);
-			screen.transform.localPosition = new Vector3((float)(i - (int)item) * this.screenWidth, screen.transform.localPosition.y, screen.transform.localPosition.z);
+			screen.transform.localPosition = new Vector3((i - (int)item) * this.screenWidth, screen.transform.localPosition.y, screen.transform.localPosition.z);
 			screen.GetWindow.Init(WindowController.State.Closed);
 		}
 		// A window that has unlocked but not yet shown its unlock animation starts in the locked look,
 		// and the animation plays when its page is first shown.
 		int level = DataController.PlayerData.GetCurrentLevel();
 		this.EndlessWindow.InitState(level < GameConfig.ENDLESS_UNLOCK_LEVEL || PlayerPrefs.GetInt(Keys.KEY_ENDLESSANIM, 0) == 0);
-		this.PinsWindow.InitState(level < GameConfig.MULTIPLAYER_UNLOCK_LEVEL || PlayerPrefs.GetInt(Keys.KEY_MULTIPLAYERANIM, 0) == 0);
+		this.MultiplayerWindow.InitState(level < GameConfig.MULTIPLAYER_UNLOCK_LEVEL || PlayerPrefs.GetInt(Keys.KEY_MULTIPLAYERANIM, 0) == 0);
 		if (item == Item.Shop)
 		{
 			this.screenShop.GetWindow.SetState(WindowController.State.Opened, true);
@@ -147,7 +147,7 @@ public class SubScreenController : MonoBehaviour
 		{
 			Transform screen = this.GetScreen((Item)i).transform;
 			screen.DOKill(false);
-			Tweener move = screen.DOLocalMoveX((float)(i - (int)item) * this.screenWidth, this.slideDuration, false);
+			Tweener move = screen.DOLocalMoveX((i - (int)item) * this.screenWidth, this.slideDuration, false);
 			if (i == (int)item)
 			{
 				move.OnComplete(delegate()
@@ -219,7 +219,7 @@ public class SubScreenController : MonoBehaviour
 		{
 			PlayerPrefs.SetInt(Keys.KEY_MULTIPLAYERANIM, 1);
 			PlayerPrefs.Save();
-			this.PinsWindow.AnimateUnlock();
+			this.MultiplayerWindow.AnimateUnlock();
 		}
 	}
 }
