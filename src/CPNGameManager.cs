@@ -43,8 +43,8 @@ public class CPNGameManager : NetworkBehaviour {
 
     private List<int> levelNumbers;
     private int currentLevelIndex;
-    private bool p1;
-    public bool p2 = false;
+    private bool roundFinished;
+    public bool matchInProgress = false;
 
     [SerializeField] private BaseDialog dialogTutorial;
     [SerializeField] private GameObject dialogTutorialButton;
@@ -121,7 +121,7 @@ public class CPNGameManager : NetworkBehaviour {
     [ClientRpc]
     private void RpcStateStartMatch() {
         CurrentRound = 1;
-        p2 = true;
+        matchInProgress = true;
 
         // Ищем игроков на сцене
         players = FindObjectsOfType<CPNPlayerController>();
@@ -136,10 +136,10 @@ public class CPNGameManager : NetworkBehaviour {
             }
             // Подписываемся на события выигрыша/проигрыша
             player.OnFinished += (sender) => {
-                // p1 makes only the first OnFinished of a round start the star animation and
-                // FinishRound. Later finishes in the same round are ignored until
+                // roundFinished makes only the first OnFinished of a round start the star animation
+                // and FinishRound. Later finishes in the same round are ignored until
                 // RpcStateStartRound clears it.
-                if (!p1)
+                if (!roundFinished)
                 {
                     if (OpponentPlayer.isBot)
                     {
@@ -148,7 +148,7 @@ public class CPNGameManager : NetworkBehaviour {
                         OpponentPlayer.canShoot = false;
                     }
                     
-                    p1 = true;
+                    roundFinished = true;
 
                     circle.isRotating = false;
                     localPlayer.canShoot = false;
@@ -207,7 +207,7 @@ public class CPNGameManager : NetworkBehaviour {
         Level level = DataController.Load(lvlNumber, string.Empty);
 
         // Clear the per-round finish guard before play can resume.
-        p1 = false;
+        roundFinished = false;
 
         // Сбрасываем пул гвоздей
         CPNPlayerController.PinsPool.Reset();
@@ -287,7 +287,7 @@ public class CPNGameManager : NetworkBehaviour {
 
     public void UpdateScores(int localPlayerStars, int opponentPlayerStars)
     {
-        p2 = false;
+        matchInProgress = false;
         // The base change is 30, moved 1 point for every 10 rating points the opponent is above or
         // below, then clamped to 20..40. For example, 1200 vs 1000 gives 30 + 20 = 50, clamped to
         // 40.
@@ -350,7 +350,7 @@ public class CPNGameManager : NetworkBehaviour {
 
         // Read the player's current weekly total and add this match's stars to it. If the read
         // fails, only this match's stars are saved.
-        Playtomic.Leaderboards.ListWithUser(options, (scores, numscores, arg3, arg4, arg5, response) =>
+        Playtomic.Leaderboards.ListWithUser(options, (scores, numscores, rowsBefore, rowsAfter, millisToReset, response) =>
         {
             if (response.success)
             {
@@ -393,13 +393,13 @@ public class CPNGameManager : NetworkBehaviour {
         // Capture the throw index now, because CurrThrowIdx can change while the pin is in flight.
         int pinIndex = sender.CurrThrowIdx;
         Collider2D[] colliders = null;
-        bool need = true;
-        while (need && pin.transform.position.y < circle.FinalPinPosition) {
+        bool inFlight = true;
+        while (inFlight && pin.transform.position.y < circle.FinalPinPosition) {
             yield return null;
             // The pin moves up at 25 units per second, frame-rate independent.
             pin.transform.position += Vector3.up * 25 * Time.deltaTime;
             if (pin.transform.position.y > circle.FinalPinPosition) {
-                need = false;
+                inFlight = false;
                 // Snap to the circle's edge so the pin never overshoots its final position.
                 pin.transform.position = new Vector3(pin.transform.position.x, circle.FinalPinPosition, pin.transform.position.z);
             }

@@ -169,23 +169,23 @@ public class CPNPlayerController : NetworkBehaviour
 
         // The host's own player and the client's remote player both take pinsP1, so each match
         // side gets the same pin list on both peers.
-        var colors = isServer && isLocalPlayer || !isServer && !isLocalPlayer ? lvl.pinsP1 : lvl.pinsP2;
-        InitDots(colors);
+        var pins = isServer && isLocalPlayer || !isServer && !isLocalPlayer ? lvl.pinsP1 : lvl.pinsP2;
+        InitDots(pins);
     }
 
-    private void InitDots(List<Pin> colors)
+    private void InitDots(List<Pin> pins)
     {
         currThrowIdx = 0;
         // Needs as many free pool pins as the level lists; if the pool runs out, GetPins puts null
         // entries here.
-        dots = PinsPool.GetPins(colors.Count);
-        for (var i = 0; i < colors.Count; i++)
+        dots = PinsPool.GetPins(pins.Count);
+        for (var i = 0; i < pins.Count; i++)
         {
             dots[i].transform.parent = transform;
             dots[i].transform.localPosition = Vector3.down * i * PINS_DISTANCE;
             dots[i].transform.localRotation = Quaternion.identity;
             // Labels count down, so the first pin shows the total and the last shows 1.
-            dots[i].InitPlayer(colors[i].color, colors[i].type, colors.Count - i);
+            dots[i].InitPlayer(pins[i].color, pins[i].type, pins.Count - i);
         }
 
         canShoot = false;
@@ -221,8 +221,8 @@ public class CPNPlayerController : NetworkBehaviour
                 // Spread of the random angle: 2 at full accuracy, growing by 100 per point of lost
                 // accuracy, e.g. accuracy 0.9 with no bonus gives 12.
                 var randomRange = 2f + (1f - botAccuracy - bonus) * 100;
-                var acc = Random.Range(0f, 1f);
-                if (acc < botAccuracy + bonus)
+                var roll = Random.Range(0f, 1f);
+                if (roll < botAccuracy + bonus)
                 {
                     CallRpcAddPinToCircle(CurrThrowIdx, circle.GetRandomAngle(180f - circle.CurrentRotation, randomRange),
                         circle.SmoothTime);
@@ -471,15 +471,15 @@ public class CPNPlayerController : NetworkBehaviour
             return true;
         }
 
-        var flag = false;
+        var maskWritten = false;
         // Dirty bit 1 is Name and bit 2 is Elo; the mask is written once before the first changed
         // field.
         if ((syncVarDirtyBits & 1u) != 0u)
         {
-            if (!flag)
+            if (!maskWritten)
             {
                 writer.WritePackedUInt32(syncVarDirtyBits);
-                flag = true;
+                maskWritten = true;
             }
 
             writer.Write(Name);
@@ -487,21 +487,21 @@ public class CPNPlayerController : NetworkBehaviour
 
         if ((syncVarDirtyBits & 2u) != 0u)
         {
-            if (!flag)
+            if (!maskWritten)
             {
                 writer.WritePackedUInt32(syncVarDirtyBits);
-                flag = true;
+                maskWritten = true;
             }
 
             writer.WritePackedUInt32((uint)Elo);
         }
 
-        if (!flag)
+        if (!maskWritten)
         {
             writer.WritePackedUInt32(syncVarDirtyBits);
         }
 
-        return flag;
+        return maskWritten;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -515,13 +515,13 @@ public class CPNPlayerController : NetworkBehaviour
 
         // The mask is read in the order OnSerialize wrote it, and each field goes through its hook
         // so the UI stays in step.
-        var num = (int)reader.ReadPackedUInt32();
-        if ((num & 1) != 0)
+        var dirtyMask = (int)reader.ReadPackedUInt32();
+        if ((dirtyMask & 1) != 0)
         {
             OnNameChanged(reader.ReadString());
         }
 
-        if ((num & 2) != 0)
+        if ((dirtyMask & 2) != 0)
         {
             OnEloChanged((int)reader.ReadPackedUInt32());
         }

@@ -87,7 +87,7 @@ public static class DataController
         SmartLocalization.LanguageManager.Instance.ChangeLanguage(PlayerData.GetLanguage());
     }
 
-    public static void LoadAnalyics()
+    public static void LoadAnalytics()
     {
         AnalyticsData = ReadSave<AnalyticsData>("analytics.json") ?? new AnalyticsData();
     }

@@ -12,7 +12,7 @@ public class EndlessThrowGenerator
     private DotsPool dotsPool;
     private int[] colorLimits = new int[]{20, 40, 60, 80};
     private int colorLimitIdx;
-    private int generatedColors;
+    private int colorCount;
     private List<int> startColors;
 
     public EndlessThrowGenerator(DotsPool dots)
@@ -30,7 +30,7 @@ public class EndlessThrowGenerator
 
         colorLimitIdx = 0;
         // Endless play starts with three colours. One more is added at each index in colorLimits.
-        generatedColors = 3;
+        colorCount = 3;
         startColors.Clear();
         startColors = GetStartColors(isTutorial);
     }
@@ -67,7 +67,7 @@ public class EndlessThrowGenerator
         // last limit the index is clamped, so the palette stops growing at 7 colours.
         if (idx == colorLimits[colorLimitIdx])
         {
-            generatedColors++;
+            colorCount++;
             colorLimitIdx++;
             if (colorLimitIdx >= colorLimits.Length)
                 colorLimitIdx = colorLimits.Length - 1;
@@ -81,7 +81,7 @@ public class EndlessThrowGenerator
         if (idx == currRainbowIdx)
             return -2;
 
-        return DataController.GameColors.GetRandomColor(generatedColors);
+        return DataController.GameColors.GetRandomColor(colorCount);
     }
 
     //start-start+10

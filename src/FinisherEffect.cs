@@ -29,7 +29,7 @@ public class FinisherEffect : MonoBehaviour
 
         sequences.Clear();
 
-        var completed = false;
+        var callbackAdded = false;
         foreach (var sprite in sprites)
         {
             sprite.gameObject.SetActive(true);
@@ -42,9 +42,9 @@ public class FinisherEffect : MonoBehaviour
 
             // Only the first sequence gets the hide callback; all of them last the same 0.6
             // seconds, so one is enough.
-            if (!completed)
+            if (!callbackAdded)
             {
-                completed = true;
+                callbackAdded = true;
                 seq.AppendCallback(OnSequenceCompleted);
             }
 

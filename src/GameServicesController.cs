@@ -155,9 +155,9 @@ public class GameServicesController : MonoBehaviour
         }
     }
 
-    private Achievement GetAchievementByGID(string ach)
+    private Achievement GetAchievementByGID(string gid)
     {
-        switch (ach)
+        switch (gid)
         {
             case "YOUR_ACHIEVEMENT_ID_COLORS4SEC15" : return Achievement.colors4sec15;
             case "YOUR_ACHIEVEMENT_ID_COLORS5" : return Achievement.colors5;

@@ -50,7 +50,7 @@ public class HorizontalMultiplayerLeaderboardItem : HorizontalScrollItem
         // Page 1 with 3 per page gives the top three. Scores are written by index into topPlayers,
         // so that array needs at least three entries.
         var topOpts = new CPPLeaderboardsOptions(); topOpts.page = 1; topOpts.perpage = 3; topOpts.recordType = allTime ? "alltime" : "weekly";
-        Playtomic.Leaderboards.List(topOpts, delegate(List<PlayerScore> scores, int numscores, long arg3, PResponse response)
+        Playtomic.Leaderboards.List(topOpts, delegate(List<PlayerScore> scores, int numscores, long millisToReset, PResponse response)
         {
             if (response.success)
             {
@@ -65,7 +65,7 @@ public class HorizontalMultiplayerLeaderboardItem : HorizontalScrollItem
                 }
 
                 // The third callback argument is stored as the reset countdown in milliseconds.
-                timeToReset = arg3;
+                timeToReset = millisToReset;
             }
             else
             {
@@ -76,7 +76,7 @@ public class HorizontalMultiplayerLeaderboardItem : HorizontalScrollItem
         // Two ranks before and six after the player make up to nine rows. The players array must
         // be at least that long.
         var opts = new CPPLeaderboardsOptions(); opts.countBefore = 2; opts.countAfter = 6; opts.loggeduserid = PlayGamesPlatform.Instance.GetUserId(); opts.recordType = allTime ? "alltime" : "weekly"; 
-        Playtomic.Leaderboards.ListWithUser(opts, delegate(List<PlayerScore> scores, int numscores, int arg3, int arg4, long arg5, PResponse response)
+        Playtomic.Leaderboards.ListWithUser(opts, delegate(List<PlayerScore> scores, int numscores, int rowsBefore, int rowsAfter, long millisToReset, PResponse response)
         {
             if (response.success)
             {

@@ -76,7 +76,7 @@ public class Keys
     public static string KEY_SPECIAL_OFFER_CURRENT_START_TIME = "Player.SpecialOfferStartTime";
 
     //Notifications enabled
-    public static string KEY_NOFITICATIONS_ENABLED = "Player.NotificationsEnabled";
+    public static string KEY_NOTIFICATIONS_ENABLED = "Player.NotificationsEnabled";
 
     //Try Night Theme
     public static string KEY_TRY_NIGHT_THEME_PASSED = "Player.TryNightThemePassed";

@@ -79,7 +79,7 @@ public class MultiplayerScreenManager : MonoBehaviour
     {
         // Going to the background during a match with an opponent ends it: the opponent keeps
         // their stars and the local side gets the rest out of 3.
-        if (pauseStatus && stateManager.CurrentState != CPNGameManager.State.Finish && stateManager.p2)
+        if (pauseStatus && stateManager.CurrentState != CPNGameManager.State.Finish && stateManager.matchInProgress)
         {
             // Scores always add up to 3 stars, e.g. opponent 2 gives local 1.
             stateManager.UpdateScores(3 - stateManager.OpponentPlayer.stateBar.Stars, stateManager.OpponentPlayer.stateBar.Stars);

@@ -12,7 +12,7 @@ public class ObstacleCircleControl : MonoBehaviour
     [SerializeField]
     private ObstacleCircleItem[] itmParents;
 
-    private int size;
+    private int activeCount;
     private int chunkIdx;
     private bool changeRotOnThrow;
 
@@ -20,7 +20,7 @@ public class ObstacleCircleControl : MonoBehaviour
     {
         this.changeRotOnThrow = changeRotOnThrow;
 
-        size = 0;
+        activeCount = 0;
         chunkIdx = 0;
         for (int i = 0; i < itmParents.Length; i++)
         {
@@ -28,7 +28,7 @@ public class ObstacleCircleControl : MonoBehaviour
             // not exceed itmObjects.Length.
             if (i < obstacles.Count)
             {
-                size++;
+                activeCount++;
                 itmParents[i].gameObject.SetActive(true);
                 List<tk2dSprite> spritesRefs = new List<tk2dSprite>();
                 for (int j = chunkIdx; j < chunkIdx + obstacles[i].size; j++)
@@ -49,14 +49,14 @@ public class ObstacleCircleControl : MonoBehaviour
     {
         if (!changeRotOnThrow)
             return;
-        // Only the first size parents are active. The rest were hidden in Init.
-        for (int i = 0; i < size; i++)
+        // Only the first activeCount parents are active. The rest were hidden in Init.
+        for (int i = 0; i < activeCount; i++)
             itmParents[i].ChangeRotation();
     }
 
     public void SetMove(bool val)
     {
-        for (int i = 0; i < size; i++)
+        for (int i = 0; i < activeCount; i++)
             itmParents[i].SetMove(val);
     }
 }

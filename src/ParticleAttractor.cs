@@ -12,7 +12,7 @@ public class ParticleAttractor : MonoBehaviour {
     public float startDelaySeconds = 0;
 
 
-    private Coroutine c;
+    private Coroutine attraction;
 
     void Awake() {
         // Replaces any particle system set in the Inspector. If this object has none,
@@ -35,11 +35,11 @@ public class ParticleAttractor : MonoBehaviour {
 
     private void StartParticleAttraction(ParticleSystem particles, Vector3 to) {
         // Stops the previous loop so two coroutines never move the same particles.
-        if (c != null) {
-            StopCoroutine(c);
+        if (attraction != null) {
+            StopCoroutine(attraction);
         }
         attractor_on = true;
-        c = StartCoroutine(particleAttractionCoroutine(particles, to));
+        attraction = StartCoroutine(particleAttractionCoroutine(particles, to));
     }
 
     private IEnumerator particleAttractionCoroutine(ParticleSystem particles, Vector3 target) {

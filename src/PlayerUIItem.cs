@@ -17,11 +17,11 @@ public class PlayerUIItem : MonoBehaviour {
   [SerializeField]
   tk2dBaseSprite selector;
 
-  Color dc;
+  Color defaultColor;
 
   void Awake () {
     // Captures the prefab's text colour so unselected rows can restore it after reuse.
-    this.dc = position.color;
+    this.defaultColor = position.color;
   }
 
   public void Init (long position, string name, long score, bool selected) {
@@ -37,9 +37,9 @@ public class PlayerUIItem : MonoBehaviour {
         this.name.color = Color.white;
         this.score.color = Color.white;
       } else {
-        this.position.color = dc;
-        this.name.color = dc;
-        this.score.color = dc;
+        this.position.color = defaultColor;
+        this.name.color = defaultColor;
+        this.score.color = defaultColor;
       }
     }
   }

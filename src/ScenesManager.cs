@@ -43,7 +43,7 @@ public class ScenesManager : MonoBehaviour
     public IAPurchaser inappController;
 
     //Data
-    private long pauseTimeMillis = DateTime.MinValue.Ticks;
+    private long pauseTimeTicks = DateTime.MinValue.Ticks;
     public SceneName activeScene;
     private bool firstInit = true;
 
@@ -87,10 +87,10 @@ public class ScenesManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         Application.targetFrameRate = 60;
         
-        var _tempSize = Profiler.GetTempAllocatorSize();
-        Debug.Log("Old size" + _tempSize);
+        var tempAllocatorSize = Profiler.GetTempAllocatorSize();
+        Debug.Log("Old size" + tempAllocatorSize);
         // Doubles the temp allocator's requested size, e.g. 4 MB becomes 8 MB.
-        Profiler.SetTempAllocatorRequestedSize(_tempSize * 2);
+        Profiler.SetTempAllocatorRequestedSize(tempAllocatorSize * 2);
 
         DOTween.Init(true, true, LogBehaviour.Default).SetCapacity(200, 10);
         
@@ -132,7 +132,7 @@ public class ScenesManager : MonoBehaviour
             SoundManager.Instance.StopMusicInstant();
 
             // Wall-clock ticks are compared on resume to decide whether a new session has started.
-            pauseTimeMillis = DateTime.Now.Ticks;
+            pauseTimeTicks = DateTime.Now.Ticks;
             
             //Notifications
             if (DataController.shopData.notificationsEnabled == 1)
@@ -165,11 +165,11 @@ public class ScenesManager : MonoBehaviour
 
             // A break of more than 10 minutes counts as a new session, e.g. 6,000,000,000 ticks is
             // 10 minutes exactly, which does not count.
-            if (TimeSpan.FromTicks(DateTime.Now.Ticks - pauseTimeMillis).TotalMinutes > 10)
+            if (TimeSpan.FromTicks(DateTime.Now.Ticks - pauseTimeTicks).TotalMinutes > 10)
             {
                 // Skips the count when the app was never paused, since the MinValue marker makes
                 // the gap huge.
-                if (pauseTimeMillis != DateTime.MinValue.Ticks)
+                if (pauseTimeTicks != DateTime.MinValue.Ticks)
                 {
                     DataController.AnalyticsData.IncreaseSession();
                 }
@@ -636,7 +636,7 @@ public class ScenesManager : MonoBehaviour
         }
         if (DataController.AnalyticsData == null)
         {
-            DataController.LoadAnalyics();
+            DataController.LoadAnalytics();
         }
         if (DataController.Tutorials == null)
         {

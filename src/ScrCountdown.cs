@@ -58,9 +58,9 @@ public class ScrCountdown : MonoBehaviour {
       }
 
       currSec -= Time.deltaTime;
-      int tmpVal = Mathf.RoundToInt (currSec + 0.5f);
-      if (tmpVal != textValue) {
-        textValue = tmpVal;
+      int newValue = Mathf.RoundToInt (currSec + 0.5f);
+      if (newValue != textValue) {
+        textValue = newValue;
 
         // Zero is shown as blank rather than "0".
         if (textValue == 0) {

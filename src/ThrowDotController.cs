@@ -26,14 +26,14 @@ public class ThrowDotController : MonoBehaviour
 	public void Init(List<GameDot> dots, List<int> colors, bool upDown = false)
 	{
 		this.dots = dots;
-		int num; 
+		int labelNumber; 
 		float start = 0;
 		for (int i = 0; i < dots.Count; i++)
 		{
 			// Labels count down, so the top dot shows the total and the last one shows 1.
-			num = dots.Count - i;
+			labelNumber = dots.Count - i;
 			dots[i].InitPosition(transform, new Vector3(0, start, 0));
-			dots[i].Init(colors[i], false, num.ToString(), 0);
+			dots[i].Init(colors[i], false, labelNumber.ToString(), 0);
 
 			if (upDown)
 			{
@@ -91,13 +91,13 @@ public class ThrowDotController : MonoBehaviour
 			// Remembered for undo.
 			lastRemovedDot = dots[currentThrow - 1];
 
-			int num = 0;
+			int targetY = 0;
 
 
 			for (int i = currentThrow; i < dots.Count; i++)
 			{
-				dots[i].transform.DOLocalMoveY(num, 0.1f);
-				num--;
+				dots[i].transform.DOLocalMoveY(targetY, 0.1f);
+				targetY--;
 			}
 		}
 	}
@@ -150,11 +150,11 @@ public class ThrowDotController : MonoBehaviour
 		dots[currentThrow - 1].stick.SetActive(false);
 		dots[currentThrow - 1].transform.DOLocalMoveY(0, 0.25f).SetDelay(.1f);
 
-		int num = 0;
+		int targetY = 0;
 		for (int i = currentThrow - 1; i < dots.Count; i++)
 		{
-			dots[i].transform.DOLocalMoveY(num, 0.2f).SetDelay(.1f);
-			num--;
+			dots[i].transform.DOLocalMoveY(targetY, 0.2f).SetDelay(.1f);
+			targetY--;
 		}
 
 		currentThrow--;

@@ -18,14 +18,14 @@ public class TimerBar : MonoBehaviour {
   [SerializeField]
   tk2dUIMask mask2;
 
-  float duration;
+  float elapsed;
   float target;
 
   public void Init (float duration) {
     gameObject.SetActive (true);
 
-    // duration counts elapsed time up toward target.
-    this.duration = 0;
+    // elapsed counts up toward target.
+    this.elapsed = 0;
     this.target = duration;
 
     sprite1.gameObject.SetActive (true);
@@ -38,10 +38,10 @@ public class TimerBar : MonoBehaviour {
   }
 
   void Update () {
-    if (duration < target) {
-      duration += Time.deltaTime;
+    if (elapsed < target) {
+      elapsed += Time.deltaTime;
 
-      float percent = (duration / target);
+      float percent = (elapsed / target);
       // The first half rotates sprite1 from 0 to 180°. After that, sprite1 hides and sprite2
       // rotates from 0 to 180°. For example, at 75% it is at 90°.
       if (percent < 0.5f) {
@@ -55,7 +55,7 @@ public class TimerBar : MonoBehaviour {
       }
 
       // Fires once, then deactivates itself, so Update stops until the next Init.
-      if (duration >= target) {
+      if (elapsed >= target) {
         if (OnElapsed != null) {
           OnElapsed (this);
         }

@@ -38,8 +38,8 @@ public class WheelItem : MonoBehaviour {
 	/// <summary>
 	/// Offset is applied to the stored rotation without changing it, so SwipeBack can return to it.
 	/// </summary>
-	public void SetOffset(float val) {
-		transform.localRotation = Quaternion.Euler(new Vector3(0, 0, rotation + val));
+	public void SetOffset(float offset) {
+		transform.localRotation = Quaternion.Euler(new Vector3(0, 0, rotation + offset));
 	}
 
 	public void SwipeBack() {

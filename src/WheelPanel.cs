@@ -76,11 +76,11 @@ public class WheelPanel : MonoBehaviour
         contentController.HideAnim();
     }
 
-    private void SetOffsetOnSwipe(float val)
+    private void SetOffsetOnSwipe(float offset)
     {
         for (int i = 0; i < items.Length; i++)
         {
-            items[i].SetOffset(val);
+            items[i].SetOffset(offset);
         }
     }
 
@@ -116,7 +116,7 @@ public class WheelPanel : MonoBehaviour
     {
         isClicked = false;
 
-        float val = diff *-45 / 5;
+        float offset = diff *-45 / 5;
 
         // No movement counts as a tap. A tap left of world x 0 turns right, otherwise left.
         if (diff == 0f)
@@ -130,11 +130,11 @@ public class WheelPanel : MonoBehaviour
                 SwipeLeft();
             }
         }
-        else if (val < -10f)
+        else if (offset < -10f)
         {
             SwipeRight();
         }
-        else if (val > 10f)
+        else if (offset > 10f)
         {
             SwipeLeft();
         }
